@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LetterBox : MonoBehaviour
+{
+    void OnClick(OnClickInfo info)
+    {
+        info.Consumed = true;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoadLevel : MonoBehaviour {
+    public string LevelName;
+
+    private void OnClick(OnClickInfo info)
+    {
+        Application.LoadLevel(LevelName);
+        info.Consumed = true;
+    }
+}

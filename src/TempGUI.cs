@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no fields or methods.
+/// </summary>
+public class TempGUI : MonoBehaviour {
+
+	
+	
+}
