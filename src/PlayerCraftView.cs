@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using BattleGroupModel;
 using UnityEngine;
+using Vector2 = BattleGroupModel.Vector2;
 using Random = UnityEngine.Random;
 
 public class PlayerCraftView : GameObjectView<IPlayerCraft>

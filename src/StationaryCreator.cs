@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using BattleGroupModel;
 using UnityEngine;
+using Vector2 = BattleGroupModel.Vector2;
 
 public class StationaryCreator : MonoBehaviour
 {
