@@ -29,6 +29,7 @@ namespace UnityEngine
 
 		internal bool InScene { get { return !asset && !destroyed; } }
 		public Transform transform { get { return t; } }
+		public GameObject gameObject { get { return this; } }
 
 		/// The object's own flag (3.x): children keep theirs.
 		public bool active
