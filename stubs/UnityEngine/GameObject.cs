@@ -207,12 +207,14 @@ namespace UnityEngine
 			return methods[key] = list.ToArray();
 		}
 
-		/// Calls the script's method of that name: with one parameter when given a value and it takes one.
-		internal bool Call(string name, object value, bool withValue)
+		/// Calls the script's method of that name; a message (not a lifecycle call) may also reach a method
+		/// with one parameter, which gets the value.
+		internal bool Call(string name, object value, bool message)
 		{
 			var found = Find(GetType(), name);
-			if (found.Length == 0) return false;
-			MethodInfo m = Array.Find(found, x => x.GetParameters().Length == (withValue ? 1 : 0)) ?? found[0];
+			MethodInfo m = Array.Find(found, x => x.GetParameters().Length == (message && value != null ? 1 : 0));
+			if (message) m = m ?? (found.Length > 0 ? found[0] : null);
+			if (m == null) return false;
 			try
 			{
 				var ps = m.GetParameters();

@@ -80,8 +80,8 @@ namespace UnityEngine
 		internal void SetParentLocal(Transform value)
 		{
 			if (parentT != null) parentT.children.Remove(this);
-			parentT = value;
-			if (value == null) return;
+			parentT = value ? value : null;
+			if (parentT == null) return;
 			value.children.Add(this);
 			if (value.go.asset && !go.asset) Engine.Prefab(go);
 		}
