@@ -114,12 +114,14 @@ namespace UnityEngine
 		}
 	}
 
-	/// A GET on a background task; yield it in a coroutine to wait until isDone.
+	/// A GET on a background task; a coroutine that yields it resumes in the next frame with the answer
+	/// (the frame loop waits for it, so runs repeat).
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 		volatile bool done;
 		string body, fault;
+		internal readonly Task task;
 
 		public WWW(string url)
 		{
@@ -132,7 +134,7 @@ namespace UnityEngine
 				b.Port = hp.Length > 1 ? int.Parse(hp[1]) : -1;
 				url = b.Uri.ToString();
 			}
-			Task.Run(async () =>
+			task = Task.Run(async () =>
 			{
 				try
 				{

@@ -260,6 +260,7 @@ namespace UnityEngine
 			foreach (var c in coroutines.ToArray())
 			{
 				if (c.done || c.wait is Coroutine || (c.wait is WaitForEndOfFrame) != endOfFrame) continue;
+				if (c.wait is WWW w) w.task.Wait(TimeSpan.FromSeconds(30));
 				if (!endOfFrame && (c.frame >= frame || (c.wait is WaitForSeconds && time + 1e-5 < c.until)
 					|| (c.wait is AsyncOperation op && !op.isDone) || (c.wait is WWW www && !www.isDone))) continue;
 				Step(c);
