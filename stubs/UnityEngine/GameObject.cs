@@ -222,9 +222,9 @@ namespace UnityEngine
 				object r = m.Invoke(this, ps.Length == 1 ? new[] { value } : null);
 				if (r is IEnumerator e) StartCoroutine(e);
 			}
-			catch (TargetInvocationException ex)
+			catch (Exception ex)
 			{
-				Engine.Report(ex.InnerException);
+				Engine.Report(ex is TargetInvocationException ? ex.InnerException : ex);
 			}
 			return true;
 		}
