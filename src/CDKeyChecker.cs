@@ -1,4 +1,5 @@
 using UnityEngine;
+using BattleGroup.Helpers;
 using CDKeys;
 
 public class CDKeyChecker : MonoBehaviour

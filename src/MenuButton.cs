@@ -1,4 +1,5 @@
 using UnityEngine;
+using BattleGroup.Helpers;
 
 public class MenuButton : MonoBehaviour 
 {

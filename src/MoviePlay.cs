@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using BattleGroup.Helpers;
 
 /// <summary>
 /// Plays the intro movie, then shows loading text and switches to the main menu when the movie ends

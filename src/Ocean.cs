@@ -1,5 +1,7 @@
 using UnityEngine;
+using BattleGroup.Helpers;
 using BattleGroupModel;
+using Vector2 = UnityEngine.Vector2;
 
 public class Ocean : MonoBehaviour
 {

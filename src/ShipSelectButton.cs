@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using BattleGroupModel;
+using BattleGroup.Helpers;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using BattleGroup.Helpers;
 
 /// <summary>
 /// Shows the splash for 1.5 seconds, then loads the in-game scene on Level1.

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MainMenuAudioHelper : MonoBehaviour
+{
+	public void PlayClip(MainMenuClip clip) { throw new System.NotImplementedException(); }
+}
