@@ -79,7 +79,7 @@ public class AudioHelper : MonoBehaviour
 
 	public static AudioSource PlayNavalGunShot(GameObject obj, BattleGroupModel.WeaponType weaponType)
 	{
-		return Play(weaponType == BattleGroupModel.WeaponType.Gun76mm ? Clips.SeventySixLaunch : Clips.ArmidaleNavalGunLaunch, obj);
+		return Play(weaponType == BattleGroupModel.WeaponType.Gun ? Clips.ArmidaleNavalGunLaunch : Clips.SeventySixLaunch, obj);
 	}
 
 	public static AudioSource PlayMissileLaunch(GameObject obj) { return Play(Clips.MissileLaunch, obj); }

@@ -72,6 +72,8 @@ public enum RenderLayer
     EnemyTorpedos,
     Debris,
     PlayerProjectileAircraft,
+    Plane,
+    TorpedoBubble,
 }
 
 public delegate void SetMovingObjectDelegate(GameObject obj);

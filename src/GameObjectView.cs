@@ -155,7 +155,7 @@ public class GameObjectView<T> : MonoBehaviour, IGameObjectView where T : Battle
 		thisWorld.InstantiateFromPool(ExplosionPrefabReal, transform.position, Quaternion.identity);
 	}
 
-	protected void SpawnExplosion(HitType hit, bool playAudio)
+	protected void SpawnExplosion(HitType hit, bool playAudio = false)
 	{
 		SpawnExplosion(hit, transform.position, playAudio);
 	}

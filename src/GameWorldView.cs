@@ -26,8 +26,8 @@ public class GameWorldView : MonoBehaviour
 	public float timeSinceLastFixedUpdate;
 	public int CurrentLevel;
 	public int NumEnemies;
-	public List<GameObject> EnemyCrafts = new List<GameObject>();
-	public List<GameObject> PlayerCrafts = new List<GameObject>();
+	public List<EnemyCraftView> EnemyCrafts = new List<EnemyCraftView>();
+	public List<PlayerCraftView> PlayerCrafts = new List<PlayerCraftView>();
 
 	public static float GetZFromLayer(RenderLayer layer) { throw new System.NotImplementedException(); }
 	public static Vector3 Rotate(Vector3 v, float degrees) { throw new System.NotImplementedException(); }
@@ -40,7 +40,7 @@ public class GameWorldView : MonoBehaviour
 	public GameObject GetEnemy(IEnemy enemy) { throw new System.NotImplementedException(); }
 	public IPlayerWeapon SelectedWeapon() { throw new System.NotImplementedException(); }
 	public void WeaponSelected(IPlayerWeapon weapon, IPlayerWeapon weapon2 = null) { throw new System.NotImplementedException(); }
-	public Vector3 GetTurretDirection(IPlayerWeapon weapon) { throw new System.NotImplementedException(); }
+	public BattleGroupModel.Vector2 GetTurretDirection(IPlayerWeapon weapon) { throw new System.NotImplementedException(); }
 	public bool AlwaysShowAimHelper(GameObjectType type) { throw new System.NotImplementedException(); }
 	public bool ShowSelectionCursor() { throw new System.NotImplementedException(); }
 	public void FriendlyDamaged(GameObject obj, float? hitPointsLeft, bool escort) { throw new System.NotImplementedException(); }
