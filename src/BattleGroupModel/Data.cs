@@ -4,7 +4,8 @@ namespace BattleGroupModel
 {
 	/// <summary>
 	/// A ship the player can sail (Resources/Ships.json holds one per PlayerCraftType but NONE).
-	/// Unlocked, Purchased, Cost and UnlockedBy (the level whose win unlocks it) are for the save game.
+	/// Unlocked, Purchased, Cost, AbilityCost (points for each of its two abilities) and UnlockedBy
+	/// (the level whose win unlocks it) are for the save game.
 	/// </summary>
 	public class PlayerCraftData
 	{
@@ -37,6 +38,7 @@ namespace BattleGroupModel
 		public bool Unlocked;
 		public bool Purchased;
 		public int Cost;
+		public int AbilityCost;
 		public string UnlockedBy;
 	}
 
