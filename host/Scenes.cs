@@ -7,6 +7,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.Scenes["Splash"] = Splash;
+        Engine.Scenes["ShipSelect"] = ShipSelect;
     }
 
     /// <summary>

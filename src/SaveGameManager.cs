@@ -64,7 +64,7 @@ public class SaveGame
 	}
 
 	/// <summary>The ability a purchased ship can buy next (ABILITY_1 first), or null.</summary>
-	public Ability? NextAbility(PlayerCraftType type)
+	private Ability? NextAbility(PlayerCraftType type)
 	{
 		if (!IsShipPurchased(type))
 			return null;
@@ -75,13 +75,17 @@ public class SaveGame
 		return null;
 	}
 
+	public bool CanUnlockAbility(PlayerCraftType type)
+	{
+		return NextAbility(type) != null && Points >= GetShipData(type).AbilityCost;
+	}
+
 	public bool UnlockAbility(PlayerCraftType type)
 	{
-		var ability = NextAbility(type);
-		if (ability == null || Points < GetShipData(type).AbilityCost)
+		if (!CanUnlockAbility(type))
 			return false;
 		Points -= GetShipData(type).AbilityCost;
-		UnlockedAbilities.Add(type + " " + ability.Value);
+		UnlockedAbilities.Add(type + " " + NextAbility(type).Value);
 		return true;
 	}
 
