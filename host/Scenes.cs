@@ -7,6 +7,8 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.Scenes["Splash"] = Splash;
+        Engine.Scenes["Intro"] = Intro;
+        Engine.Scenes["MainMenu"] = MainMenu;
         Engine.Scenes["ShipSelect"] = ShipSelect;
     }
 

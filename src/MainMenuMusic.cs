@@ -1,6 +1,12 @@
 using UnityEngine;
 
+/// <summary>
+/// The menu music on this object's AudioSource.
+/// </summary>
 public class MainMenuMusic : MonoBehaviour
 {
-	public void Play() { throw new System.NotImplementedException(); }
+	public void Play()
+	{
+		audio.Play();
+	}
 }

@@ -1,6 +1,21 @@
 using UnityEngine;
 
+/// <summary>
+/// The settings screen (for the demo only the resolution) with the credits, which scroll while it shows.
+/// A HelpOverlay child closes it.
+/// </summary>
 public class ResolutionSelect : MonoBehaviour
 {
-	public void Show() { throw new System.NotImplementedException(); }
+	public CreditsMovement Credits;
+
+	public void Show()
+	{
+		gameObject.SetActiveRecursively(true);
+		Credits.Begin();
+	}
+
+	private void OnDisable()
+	{
+		Credits.End();
+	}
 }

@@ -1,0 +1,18 @@
+// The "Intro" scene: the movie (a click skips it after 6 seconds), its loading text and the menu music.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    private static void Intro()
+    {
+        MenuCameraObj();
+        GameObject movie = Obj("Movie");
+        movie.AddComponent<MeshRenderer>().material = new Material("Movie") { mainTexture = new MovieTexture("Intro", 10f) };
+        movie.AddComponent<BoxCollider>().size = new Vector3(960, 640, 1);
+        MoviePlay play = movie.AddComponent<MoviePlay>();
+        play.LoadingText = MenuText("LoadingText", null, 0, -250, 0, "Loading...");
+        play.LoadingText.renderer.enabled = false;
+        play.MainMenuMusic = Obj("MainMenuMusic").AddComponent<MainMenuMusic>();
+        play.MainMenuMusic.gameObject.AddComponent<AudioSource>().clip = new AudioClip("MainMenuMusic", 120f);
+    }
+}
