@@ -1,5 +1,6 @@
 // The "ShipSelect" scene: the menu camera, the primary and secondary rows of ship buttons (one per ship
-// in Ships.json), the ship info screen, the start button with its help and the loading screen below.
+// in Ships.json), the ship info screen, the start button with its help, the loading screen below and a
+// button back to the menu.
 using System;
 using System.Collections.Generic;
 using BattleGroupModel;
@@ -105,5 +106,8 @@ public static partial class Scenes
         start.ShipDetailHelp.SetActiveRecursively(false);
         start.loadingText = text("LoadingText", null, 0, -1230, "");
         start.HintText = text("HintText", null, 0, -1330, "");
+        GameObject back = shown("Back", null, -380, -260, 0);
+        collider(back, 160, 80);
+        back.AddComponent<LoadLevel>().LevelName = "MainMenu";
     }
 }
