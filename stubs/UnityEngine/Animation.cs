@@ -31,22 +31,13 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		internal Animation owner;
 		internal bool playing;
-		public AnimationClip clip;
+		internal AnimationClip clip;
 		public string name;
 		public float speed = 1;
 		public float time;
-		public WrapMode wrapMode;
 
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return clip.length > 0 ? time / clip.length : 0; } set { time = value * clip.length; } }
-		public bool enabled { get { return playing; } set { playing = value; } }
-
-		internal WrapMode Mode
-		{
-			get { return wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode != WrapMode.Default ? clip.wrapMode : owner.wrapMode; }
-		}
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -54,7 +45,6 @@ namespace UnityEngine
 		List<AnimationState> states = new List<AnimationState>();
 		AnimationClip defaultClip;
 		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 
 		/// The default clip; setting it also adds it.
 		public AnimationClip clip
@@ -70,7 +60,7 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			states.RemoveAll(s => s.name == newName);
-			states.Add(new AnimationState { owner = this, clip = clip, name = newName });
+			states.Add(new AnimationState { clip = clip, name = newName });
 			if (defaultClip == null) defaultClip = clip;
 		}
 
@@ -122,7 +112,7 @@ namespace UnityEngine
 			{
 				if (!s.playing) continue;
 				s.time += dt * s.speed;
-				var mode = s.Mode;
+				var mode = s.clip.wrapMode;
 				if (mode == WrapMode.Loop || mode == WrapMode.PingPong)
 				{
 					if (s.length > 0) s.time = (s.time % s.length + s.length) % s.length;

@@ -30,7 +30,7 @@ namespace UnityEngine
 			set { lr = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 
-		public Vector3 lossyScale { get { return parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls); } }
+		internal Vector3 lossyScale { get { return parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls); } }
 
 		public Vector3 right
 		{
@@ -46,13 +46,13 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 inParent = lp + lr * Vector3.Scale(ls, p);
 			return parentT == null ? inParent : parentT.TransformPoint(inParent);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 inParent = parentT == null ? p : parentT.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(lr) * (inParent - lp);
