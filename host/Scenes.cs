@@ -7,6 +7,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.Scenes["Splash"] = Splash;
+        Engine.Scenes["InGame"] = InGame;
         Engine.Scenes["Intro"] = Intro;
         Engine.Scenes["MainMenu"] = MainMenu;
         Engine.Scenes["ShipSelect"] = ShipSelect;

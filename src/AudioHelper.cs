@@ -76,6 +76,7 @@ public class AudioHelper : MonoBehaviour
 	public static AudioSource PlayJetBreakup(Vector3 position) { return Play(Clips.JetBreakups, position); }
 	public static AudioSource PlayLynxDepthCharge(Vector3 position) { return Play(Clips.LynxDepthCharge, position); }
 	public static AudioSource PlayHarrierFire(Vector3 position) { return Play(Clips.HarrierFire, position); }
+	public static AudioSource PlayNoAmmo(Vector3 position) { return Play(Clips.NoAmmo, position); }
 
 	public static AudioSource PlayNavalGunShot(GameObject obj, BattleGroupModel.WeaponType weaponType)
 	{
@@ -126,5 +127,6 @@ public class AudioHelper : MonoBehaviour
 	public AudioSource PlayVOFlaghsipCritical() { return Play(clips.VOFlagshipCritical); }
 	public AudioSource PlayVOSecondaryCritical() { return Play(clips.VODamageCritical); }
 	public AudioSource PlayNoSecondaryAmmunitionVO() { return Play(clips.NoAmmoSecondary); }
+	public AudioSource PlayVOProtectFriendlies() { return Play(clips.VOProtectFriendlies); }
 	public AudioSource PlayCIWSFire(Vector3 position) { return Play(clips.CIWSFire, position, null); }
 }

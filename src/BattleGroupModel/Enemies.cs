@@ -170,6 +170,11 @@ namespace BattleGroupModel
 			reload -= deltaTime;
 			Turning = false;
 			NormalizedTurnAmount = 0;
+			// A still surface craft lies in the scenery, which moves against the fleet (its view rides with it).
+			if (Velocity.MagnitudeSquared() == 0 && (Category == Category.AntiLand || Category == Category.AntiShip))
+			{
+				Position -= world.Level.WorldMovement * deltaTime;
+			}
 			if (IsInactive()) return;
 
 			Vector2? goal = Goal();
