@@ -82,9 +82,10 @@ public static partial class Scenes
 
         world.PauseMenu = Obj("PauseMenu", null, 0, 0, -450);
         SeaQuad("Background", world.PauseMenu, "PauseBackground", 0, 0, 1, 420, 300);
-        ContinueButton resume = SeaButton("ContinueButton", world.PauseMenu, 0, 60, "Continue").AddComponent<ContinueButton>();
-        resume.NormalMaterial = resume.renderer.sharedMaterial;
-        resume.PressedMaterial = new Material("ContinuePressed");
+        ContinueButton pause = SeaButton("ContinueButton", null, -400, 280, "Pause").AddComponent<ContinueButton>();
+        pause.transform.position += Vector3.back * 450;
+        pause.NormalMaterial = pause.renderer.sharedMaterial;
+        pause.PressedMaterial = new Material("PausePressed");
         SeaMenuButtons(world.PauseMenu, -40);
         world.PauseMenu.SetActiveRecursively(false);
         world.EndMenu = Obj("EndMenu", null, 0, 0, -450);

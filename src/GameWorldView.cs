@@ -184,13 +184,13 @@ public class GameWorldView : MonoBehaviour
 	public void UnPause() { IsPaused = false; }
 
 	/// <summary>
-	/// ContinueButton passes true: the menu closes and the game goes on; false opens it and pauses.
+	/// ContinueButton passes true: the menu shows and the game pauses; false closes it and the game goes on.
 	/// </summary>
-	public void ShowPauseMenu(bool resume)
+	public void ShowPauseMenu(bool show)
 	{
-		PauseMenu.SetActiveRecursively(!resume);
-		if (resume) UnPause();
-		else Pause();
+		PauseMenu.SetActiveRecursively(show);
+		if (show) Pause();
+		else UnPause();
 	}
 
 	/// <summary>
@@ -198,7 +198,7 @@ public class GameWorldView : MonoBehaviour
 	/// </summary>
 	public void ShowMenu()
 	{
-		if (!GameOver) ShowPauseMenu(PauseMenu.active);
+		if (!GameOver) ShowPauseMenu(!PauseMenu.active);
 	}
 
 	void OnClick(OnClickInfo info)

@@ -115,8 +115,8 @@ public class InGameTests : IDisposable
         Play.Run("key Escape", "wait 1");
         Assert.False(world.IsPaused || world.PauseMenu.active);
         Assert.True(world.GameTime > time);
-        Play.Run("key Escape", "click 480 380");
-        Assert.False(world.IsPaused || world.PauseMenu.active);
+        Play.Run("click 80 600");
+        Assert.True(world.IsPaused && world.PauseMenu.active);
     }
 
     [Fact]
