@@ -51,12 +51,12 @@ public static partial class Scenes
         settingsButton.SettingsOverMaterial = new Material("SettingsOver");
         settingsButton.ResolutionScreen = settings;
 
-        // Level1 to Level4: Level3 disabled, Level4 freeplay.
+        // Level1 to Level4: Level2 disabled, Level4 freeplay.
         for (int i = 1; i <= 4; i++)
         {
             LevelButton level = MenuBox("Level" + i, null, -450 + 150 * i, 100, 0, 120, 60).AddComponent<LevelButton>();
             level.LevelName = "Level" + i;
-            level.Disabled = i == 3;
+            level.Disabled = i == 2;
             level.FreeplayButton = i == 4;
         }
         MenuBox("LoadLevel", null, 0, -20, 0, 120, 60).AddComponent<LoadLevel>().LevelName = "ShipSelect";

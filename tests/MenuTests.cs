@@ -174,12 +174,12 @@ public class MenuTests : IDisposable
     public void LevelButtonsSetTheLevelAndLoadTheirScenesUnlessDisabled()
     {
         Menu(false);
-        Play.Run("click 480 420", "frames 1");
+        Play.Run("click 330 420", "frames 1");
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.Equal("", PlayerPrefHelper.LevelName);
-        Play.Run("touch begin 1 330 420");
+        Play.Run("touch begin 1 480 420");
         Assert.Equal("ShipSelect", Application.loadedLevelName);
-        Assert.Equal("Level2", PlayerPrefHelper.LevelName);
+        Assert.Equal("Level3", PlayerPrefHelper.LevelName);
 
         Menu();
         Play.Run("click 630 420");
