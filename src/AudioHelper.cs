@@ -18,28 +18,29 @@ public class AudioHelper : MonoBehaviour
 		clips = GetComponent<InGameAudio>();
 	}
 
+	private static AudioClip Pick(List<AudioClip> list)
+	{
+		return list == null || list.Count == 0 ? null : list[Random.Range(0, list.Count)];
+	}
+
 	private static AudioSource Play(List<AudioClip> list, Vector3 position)
 	{
-		if (instance == null || list == null || list.Count == 0)
-			return null;
-		return Play(list[Random.Range(0, list.Count)], position, null);
+		return Play(Pick(list), position, null);
 	}
 
 	private static AudioSource Play(List<AudioClip> list, GameObject parent)
 	{
-		if (instance == null || list == null || list.Count == 0)
-			return null;
-		return Play(list[Random.Range(0, list.Count)], parent.transform.position, parent.transform);
+		return Play(Pick(list), parent.transform.position, parent.transform);
 	}
 
 	private static AudioSource Play(List<AudioClip> list)
 	{
-		return Play(list, Camera.mainCamera != null ? Camera.mainCamera.transform.position : Vector3.zero);
+		return Play(Pick(list));
 	}
 
 	private static AudioSource Play(AudioClip clip)
 	{
-		return clip == null ? null : Play(new List<AudioClip> { clip });
+		return Play(clip, Camera.mainCamera != null ? Camera.mainCamera.transform.position : Vector3.zero, null);
 	}
 
 	private static AudioSource Play(AudioClip clip, Vector3 position, Transform parent)
@@ -60,7 +61,7 @@ public class AudioHelper : MonoBehaviour
 
 	private static InGameAudio Clips
 	{
-		get { return instance == null ? null : instance.clips; }
+		get { return instance.clips; }
 	}
 
 	public static AudioSource PlayExplosion(Vector3 position) { return Play(Clips.Explosions, position); }
