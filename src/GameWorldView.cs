@@ -69,6 +69,7 @@ public class GameWorldView : MonoBehaviour
 	ConversationManager conversation;
 	SecondaryShipTutorial secondaryTutorial;
 	bool singleTutorialShown;
+	bool talking;
 	float lastFixedUpdate;
 
 	public IEnumerable<EnemyCraftView> EnemyCrafts { get { return enemyCrafts.Values; } }
@@ -159,7 +160,7 @@ public class GameWorldView : MonoBehaviour
 	void EndGame()
 	{
 		GameOver = true;
-		Pause();
+		IsPaused = true;
 		foreach (AimInfo aim in currentAimPosition) aim.Finished();
 		currentAimPosition.Clear();
 		PauseMenu.SetActiveRecursively(false);
@@ -180,17 +181,32 @@ public class GameWorldView : MonoBehaviour
 		}
 	}
 
-	public void Pause() { IsPaused = true; }
-	public void UnPause() { IsPaused = false; }
+	/// <summary>
+	/// A conversation shows: the game pauses until it hides.
+	/// </summary>
+	public void Pause()
+	{
+		talking = IsPaused = true;
+	}
 
 	/// <summary>
-	/// ContinueButton passes true: the menu shows and the game pauses; false closes it and the game goes on.
+	/// The conversation has hidden: the game goes on unless the pause menu shows.
+	/// </summary>
+	public void UnPause()
+	{
+		talking = false;
+		IsPaused = PauseMenu.active;
+	}
+
+	/// <summary>
+	/// ContinueButton passes true: the menu shows and the game pauses; false closes it and the game goes on
+	/// unless a conversation shows. Once the game is over the end menu stays alone.
 	/// </summary>
 	public void ShowPauseMenu(bool show)
 	{
+		if (GameOver) return;
 		PauseMenu.SetActiveRecursively(show);
-		if (show) Pause();
-		else UnPause();
+		IsPaused = show || talking;
 	}
 
 	/// <summary>
@@ -198,7 +214,7 @@ public class GameWorldView : MonoBehaviour
 	/// </summary>
 	public void ShowMenu()
 	{
-		if (!GameOver) ShowPauseMenu(!PauseMenu.active);
+		ShowPauseMenu(!PauseMenu.active);
 	}
 
 	void OnClick(OnClickInfo info)
@@ -302,7 +318,8 @@ public class GameWorldView : MonoBehaviour
 	public void WeaponSelected(IPlayerWeapon weapon, IPlayerWeapon weapon2 = null)
 	{
 		currentWeapon = weapon;
-		currentWeapon2 = weapon2;
+		// A large ship's second turret selects its second weapon alone.
+		currentWeapon2 = weapon2 == weapon ? null : weapon2;
 		foreach (PlayerCraftView craft in PlayerCrafts)
 		{
 			if (craft.GetWeapon1() == weapon) craft.PlaySelection1();

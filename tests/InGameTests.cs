@@ -68,6 +68,18 @@ public class InGameTests : IDisposable
     }
 
     [Fact]
+    public void ALargeShipsSecondTurretFiresItsWeaponOncePerRelease()
+    {
+        GameWorldView world = Start("Level1", "Invincible");
+        Play.Run("wait 9", "click 120 320");
+        IPlayerWeapon gun = world.GetPrimaryShip().Model.Weapon2;
+        Assert.Same(gun, world.SelectedWeapon());
+
+        Play.Run("click 160 450");
+        Assert.Equal(gun.TotalRounds - 1, gun.NumRounds);
+    }
+
+    [Fact]
     public void EnemyMissileDamagesAShip()
     {
         GameWorldView world = Start("Level3", "Armidale");
@@ -82,7 +94,7 @@ public class InGameTests : IDisposable
     }
 
     [Fact]
-    public void ConversationPausesTheGameAndAClickAdvancesIt()
+    public void ConversationPausesTheGameThroughThePauseMenuAndAClickAdvancesIt()
     {
         GameWorldView world = Start("Level1", "vasper");
         Play.Run("wait 1.2");
@@ -91,6 +103,10 @@ public class InGameTests : IDisposable
         Assert.True(world.IsPaused);
         Assert.Equal(time, world.GameTime);
         Assert.Contains("ConversationTop/ConversationPicture -380 220 Admiral", Engine.Screen());
+
+        Play.Run("key Escape", "key Escape", "wait 0.5");
+        Assert.True(world.IsPaused);
+        Assert.Equal(time, world.GameTime);
 
         Play.Run("click 700 300");
         Assert.Contains("ConversationBottom/ConversationPicture -380 -220 Captain", Engine.Screen());
