@@ -36,7 +36,8 @@ public static partial class Scenes
         keyScreen.BuyNowButton = buyNow;
         MenuBox("BuyNowButton", null, -380, -260, 0, 120, 60).AddComponent<BuyNowButton>().cdkeyScreen = keyScreen;
 
-        // Settings: the resolution screen with the credits; a click on its overlay leaves it.
+        // Settings: the resolution screen with the credits; a click on its overlay leaves it. The button's
+        // pressed image shows 327 to its right.
         ResolutionSelect settings = MenuQuad("ResolutionSelect", null, 0, 0, -40).AddComponent<ResolutionSelect>();
         MenuBox("HelpOverlay", settings.gameObject, 0, 0, -1, 960, 640).AddComponent<HelpOverlay>();
         settings.Credits = Obj("Credits", settings.gameObject, 0, 0, -2).AddComponent<CreditsMovement>();
@@ -44,7 +45,7 @@ public static partial class Scenes
         MenuText("Credits1", settings.Credits.gameObject, 0, 0, 0, "Credits");
         MenuText("Credits2", settings.Credits.gameObject, 0, -40, 0, "Thanks for playing");
         settings.gameObject.SetActiveRecursively(false);
-        GameCenterButton settingsButton = MenuBox("Settings", null, 380, 260, 0, 120, 60).AddComponent<GameCenterButton>();
+        GameCenterButton settingsButton = MenuBox("Settings", null, 100, 260, 0, 120, 60).AddComponent<GameCenterButton>();
         settingsButton.GameCenterButtonType = GameCenterButtonType.Achievements;
         settingsButton.child = MenuQuad("SettingsOver", settingsButton.gameObject, 0, 0, -1);
         settingsButton.child.renderer.enabled = false;

@@ -83,7 +83,8 @@ public class GameWorldView : MonoBehaviour
 		audioHelper = GetComponent<AudioHelper>();
 		conversation = GetComponent<ConversationManager>();
 
-		// Splash names only the level: the first ship sails it then.
+		// The ships that PlayerPrefHelper holds from the last ship select sail (Splash names only the level);
+		// with none chosen yet, the first ship sails.
 		string level = PlayerPrefHelper.LevelName, primary = PlayerPrefHelper.ShipNamePrimary;
 		int.TryParse(level.Replace("Level", ""), out CurrentLevel);
 		World = new World(name => ((TextAsset)Resources.Load(name)).text, level,

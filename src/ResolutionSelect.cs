@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -11,6 +12,13 @@ public class ResolutionSelect : MonoBehaviour
 	public void Show()
 	{
 		gameObject.SetActiveRecursively(true);
+		StartCoroutine(BeginCredits());
+	}
+
+	IEnumerator BeginCredits()
+	{
+		// The credits keep their start position in their Start, which runs before their first Update.
+		yield return null;
 		Credits.Begin();
 	}
 

@@ -205,12 +205,13 @@ public class MenuTests : IDisposable
         Assert.EndsWith("RatingSelected", Line("FunRating2"));
         Assert.EndsWith("RatingSelected", Line("DifficultyRating1"));
 
-        Play.Run("click 860 580", "wait 2");
+        Play.Run("click 580 580", "wait 2");
         Transform credits = GameObject.Find("ResolutionSelect/Credits").transform;
         Assert.InRange(credits.position.y, -250f, -190f);
+        Assert.Equal(-42f, credits.position.z);
         Play.Run("click 480 320");
         Assert.False(Shown("ResolutionSelect"));
-        Play.Run("click 860 580", "frames 1");
+        Play.Run("click 580 580", "frames 2");
         Assert.InRange(credits.position.y, -320f, -315f);
     }
 }

@@ -121,7 +121,7 @@ public class ShipSelectTests
     {
         SaveGame save = new SaveGame { Points = 5000 };
         Assert.False(save.Purchase(PlayerCraftType.Olympic));
-        save.WonLevels.Add("Level2");
+        save.WonLevels.Add("Level1");
         save.Points = 999;
         Assert.False(save.CanPlayerAfford(PlayerCraftType.OliverHazardPerry));
         Assert.False(save.Purchase(PlayerCraftType.OliverHazardPerry));
