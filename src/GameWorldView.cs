@@ -422,18 +422,73 @@ public class GameWorldView : MonoBehaviour
 		return list != null && index >= 0 && index < list.Count ? list[index] : null;
 	}
 
-	public Material GetMaterial(PlayerCraftType type) { return ForType(ShipMaterials, type); }
-	public Material GetShadowMaterial(PlayerCraftType type) { return ForType(ShipShadowMaterials, type); }
-	public Material GetDamageMaterial(PlayerCraftType type) { return ForType(ShipDamageMaterials, type); }
-	public Material GetTurret1Material(PlayerCraftType type) { return ForType(Turret1Materials, type); }
-	public Material GetTurret2Material(PlayerCraftType type) { return ForType(Turret2Materials, type); }
-	public Mesh GetLayer0Mesh(PlayerCraftType type) { return ForType(Layer0Meshes, type); }
-	public Mesh GetLayer1Mesh(PlayerCraftType type) { return ForType(Layer1Meshes, type); }
-	public Mesh GetLayer2Mesh(PlayerCraftType type) { return ForType(Layer2Meshes, type); }
-	public Material GetLayer1Material(PlayerCraftType type) { return ForType(Layer1Materials, type); }
-	public Material GetLayer2Material(PlayerCraftType type) { return ForType(Layer2Materials, type); }
-	public Material GetLayer1ShadowMaterial(PlayerCraftType type) { return ForType(Layer1ShadowMaterials, type); }
-	public Material GetLayer2ShadowMaterial(PlayerCraftType type) { return ForType(Layer2ShadowMaterials, type); }
-	public Material GetLayer1DamageMaterial(PlayerCraftType type) { return ForType(Layer1DamageMaterials, type); }
-	public Material GetLayer2DamageMaterial(PlayerCraftType type) { return ForType(Layer2DamageMaterials, type); }
+	public Material GetMaterial(PlayerCraftType type)
+	{
+		return ForType(ShipMaterials, type);
+	}
+
+	public Material GetShadowMaterial(PlayerCraftType type)
+	{
+		return ForType(ShipShadowMaterials, type);
+	}
+
+	public Material GetDamageMaterial(PlayerCraftType type)
+	{
+		return ForType(ShipDamageMaterials, type);
+	}
+
+	public Material GetTurret1Material(PlayerCraftType type)
+	{
+		return ForType(Turret1Materials, type);
+	}
+
+	public Material GetTurret2Material(PlayerCraftType type)
+	{
+		return ForType(Turret2Materials, type);
+	}
+
+	public Mesh GetLayer0Mesh(PlayerCraftType type)
+	{
+		return ForType(Layer0Meshes, type);
+	}
+
+	public Mesh GetLayer1Mesh(PlayerCraftType type)
+	{
+		return ForType(Layer1Meshes, type);
+	}
+
+	public Mesh GetLayer2Mesh(PlayerCraftType type)
+	{
+		return ForType(Layer2Meshes, type);
+	}
+
+	public Material GetLayer1Material(PlayerCraftType type)
+	{
+		return ForType(Layer1Materials, type);
+	}
+
+	public Material GetLayer2Material(PlayerCraftType type)
+	{
+		return ForType(Layer2Materials, type);
+	}
+
+	public Material GetLayer1ShadowMaterial(PlayerCraftType type)
+	{
+		return ForType(Layer1ShadowMaterials, type);
+	}
+
+	public Material GetLayer2ShadowMaterial(PlayerCraftType type)
+	{
+		return ForType(Layer2ShadowMaterials, type);
+	}
+
+	public Material GetLayer1DamageMaterial(PlayerCraftType type)
+	{
+		return ForType(Layer1DamageMaterials, type);
+	}
+
+	public Material GetLayer2DamageMaterial(PlayerCraftType type)
+	{
+		return ForType(Layer2DamageMaterials, type);
+	}
 }
