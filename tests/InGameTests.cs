@@ -28,11 +28,12 @@ public class InGameTests : IDisposable
         Assert.DoesNotContain("Error:", output.ToString());
     }
 
-    static GameWorldView Start(string level, string ship)
+    static GameWorldView Start(string level, string ship, string secondary = "")
     {
         Play.Start("Splash");
         PlayerPrefHelper.LevelName = level;
         PlayerPrefHelper.ShipNamePrimary = ship;
+        PlayerPrefHelper.ShipNameSecondary = secondary;
         Engine.LoadScene("InGame");
         return GameWorldView.GameWorldStatic;
     }
@@ -181,12 +182,14 @@ public class InGameTests : IDisposable
     }
 
     [Fact]
-    public void LosingThePrimaryShipShowsTheEndMenuWithoutStars()
+    public void LosingThePrimaryShipLosesWhileTheSecondFloatsAndShowsTheEndMenuWithoutStars()
     {
-        GameWorldView world = Start("Level3", "Armidale");
+        GameWorldView world = Start("Level3", "Armidale", "OliverHazardPerry");
         Play.Run("wait 22");
 
         Assert.True(world.World.DidPlayerLose());
+        Assert.Null(world.GetPrimaryShip());
+        Assert.NotNull(world.GetSecondaryShip());
         Assert.True(world.GameOver && world.EndMenu.active);
         Assert.All(world.Stars, star => Assert.Equal("StarEmpty", star.renderer.sharedMaterial.name));
     }

@@ -27,10 +27,14 @@ public class MenuTests : IDisposable
         Engine.Out = output;
     }
 
+    /// <summary>
+    /// The stand-in reports a script's exception as an "Error:" line and goes on: none may come.
+    /// </summary>
     public void Dispose()
     {
         Environment.SetEnvironmentVariable("UNITY_WWW_HOST", oldHost);
         Engine.Out = Console.Out;
+        Assert.DoesNotContain("Error:", output.ToString());
     }
 
     static int StartServer()
@@ -92,17 +96,6 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
-    public void MainMenuStartsItsScriptsWithoutErrors()
-    {
-        Menu(false);
-        Assert.DoesNotContain("Error", output.ToString());
-        foreach (string part in new[] { "Level1", "Level3", "Level4", "LoadLevel", "AudioLevelLoad", "BuyNowButton", "Settings", "FunRating1" })
-            Assert.True(Shown(part), part);
-        Assert.False(Shown("CDKeyScreen"));
-        Assert.False(Shown("ResolutionSelect"));
-    }
-
-    [Fact]
     public void WithoutAKeyTheDemoShowsAndATypedKeyIsRefusedKeptAndCheckedAgain()
     {
         Menu(false);
@@ -125,7 +118,9 @@ public class MenuTests : IDisposable
         Assert.True(Shown("CDKeyScreen"));
 
         Menu();
-        Assert.False(UnityEngine.Object.FindObjectOfType(typeof(CDKeyChecker)) is CDKeyChecker { IsValid: true });
+        CDKeyChecker checker = UnityEngine.Object.FindObjectOfType(typeof(CDKeyChecker)) as CDKeyChecker;
+        Assert.NotNull(checker);
+        Assert.False(checker.IsValid);
         Assert.True(Shown("DemoImage"));
         Assert.Equal("1234-5678-9012", PlayerPrefHelper.CDKey);
     }

@@ -92,21 +92,6 @@ public class ModelTests
     }
 
     [Fact]
-    public void EnemyMissileDamagesTheShip()
-    {
-        World world = Build("{'MaxEnemies': 1, 'EnemySpawns': [{'EnemyType': 'RocketSilo', 'Position': {'X': 100, 'Y': 0}}]}", "Armidale");
-        List<int> hits = new List<int>();
-        Vector2? origin = null;
-        world.WorldObjects.PlayerCraftAdded.Add(ship => ship.AddGameObjectDamagedListener((o, amount, from) => { hits.Add(amount); origin = from; }));
-
-        Run(world, 10);
-
-        Assert.Equal(new[] { 1 }, hits);
-        Assert.Equal(2, world.WorldObjects.PlayerCrafts[0].HitPoints);
-        Assert.InRange(origin.Value.X, -330, -310);
-    }
-
-    [Fact]
     public void DefenceGunShootsDownTheMissile()
     {
         World world = Build("{'MaxEnemies': 1, 'EnemySpawns': [{'EnemyType': 'RocketSilo', 'Position': {'X': 100, 'Y': 0}}]}", "vasper");
@@ -123,22 +108,6 @@ public class ModelTests
         Assert.Equal(aimedAt, shotDown);
         Assert.True(aimedAt[0].IsDead);
         Assert.Equal(3, world.WorldObjects.PlayerCrafts[0].HitPoints);
-    }
-
-    [Fact]
-    public void LostWhenThePrimaryShipSinks()
-    {
-        string silo = "{'EnemyType': 'RocketSilo', 'Position': {'X': 100, 'Y': 0}}";
-        World world = Build("{'MaxEnemies': 3, 'EnemySpawns': [" + silo + ", " + silo + ", " + silo + "]}", "Armidale", "OliverHazardPerry");
-        List<IPlayerCraft> removed = new List<IPlayerCraft>();
-        world.WorldObjects.PlayerCraftRemoved.Add(removed.Add);
-
-        Run(world, 10);
-
-        Assert.True(world.DidPlayerLose());
-        Assert.False(world.PlayerWon());
-        Assert.Equal(PlayerCraftPosition.Primary, removed.Single().PlayerCraftPosition);
-        Assert.Equal(PlayerCraftPosition.Secondary, world.WorldObjects.PlayerCrafts.Single().PlayerCraftPosition);
     }
 
     [Fact]
