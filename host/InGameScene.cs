@@ -231,10 +231,11 @@ public static partial class Scenes
 
         GameObject air = Obj("Aircraft");
         PlayerProjectileAircraftView aircraft = air.AddComponent<PlayerProjectileAircraftView>();
+        SeaAnim(air, false, new AnimationClip("MuzzleFlash", 0.1f) { wrapMode = WrapMode.Loop });
         SeaQuad("Image", air, "Aircraft", 0, 0, 0, 40, 40);
         SeaQuad("DamageArea", air, "AircraftDamageArea", 0, 0, 5, 1, 1);
         SeaQuad("Shadow", air, "AircraftShadow", 0, 0, 10, 20, 20);
-        SeaQuad("MuzzleFlash", air, "MuzzleFlash", 0, 0, -1, 20, 10);
+        SeaQuad("MuzzleFlash", air, "MuzzleFlash", 0, 0, -1, 20, 10).renderer.enabled = false;
         aircraft.LynxAttackPrefab = SeaFx(pooled, "LynxAttack", 1, 40);
         SeaBooms(aircraft, booms);
         world.AircraftPrefab = Engine.Prefab(air).GetComponent<PlayerProjectileAircraftView>();
