@@ -184,7 +184,14 @@ public static partial class Scenes
         craft.SiloSecondaryMaterial = new Material("RocketSiloOpen");
         craft.Type209SecondaryMaterial = new Material("IK209SubSurfaced");
         craft.AttachmentMaterials = new List<Material>();
-        craft.DebrisPrefabs = new List<Debris>();
+        GameObject debris = SeaQuad("Debris", null, null, 0, 0, 0, 40, 40);
+        debris.AddComponent<SetRenderQueue>();
+        debris.AddComponent<StationaryObjectView>();
+        SeaAnim(debris, false, new AnimationClip("DebrisSink", 2, "Remove"), new AnimationClip("DebrisHitWater", 1));
+        SeaQuad("Shadow", debris, null, 0, 0, 10, 1, 1).AddComponent<Shadow>();
+        craft.DebrisPrefabs = new List<Debris> { Engine.Prefab(debris).AddComponent<Debris>() };
+        craft.CraftBrokenMaterials = SeaTypeMats(typeof(EnemyType), "Broken");
+        craft.CraftBrokenShadowMaterials = SeaTypeMats(typeof(EnemyType), "BrokenShadow");
         craft.MissileWarningPrefab = warning;
         SeaBooms(craft, booms);
         world.EnemyCraftPrefab = Engine.Prefab(enemy).GetComponent<EnemyCraftView>();
