@@ -174,6 +174,8 @@ public static partial class Scenes
         SeaQuad("Attachment", enemy, null, 0, 0, -3, 1, 1);
         SeaQuad("ImageFuselage", enemy, null, 0, 0, -1, 1, 1).renderer.enabled = false;
         craft.wake = Obj("Wake", enemy, -20, 0, 2).AddComponent<ParticleEmitter>();
+        craft.WingTipTrail = Engine.Prefab(Obj("WingTipTrail"));
+        craft.WingTipTrail.AddComponent<TimedTrailRenderer>();
         SeaHelpFinger(enemy, help).enemyCraft = craft;
         craft.CraftMaterials = SeaTypeMats(typeof(EnemyType), "");
         craft.CraftDamageMaterials = SeaTypeMats(typeof(EnemyType), "Damaged");
