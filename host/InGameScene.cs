@@ -121,6 +121,9 @@ public static partial class Scenes
         bits.smoke = Obj("Smoke", bit).AddComponent<ParticleEmitter>();
         bits.fire = Obj("Fire", bit).AddComponent<ParticleEmitter>();
         booms[4] = SeaPool(pooled, bit);
+        ExplosionParent machinery = booms[2].gameObject.AddComponent<ExplosionParent>();
+        machinery.MachineryParts = new List<GameObject> { Obj("Machinery1", booms[2].gameObject), Obj("Machinery2", booms[2].gameObject) };
+        machinery.MachineryParts.ForEach(part => Engine.Prefab(part).AddComponent<ParticleEmitter>());
 
         GameObject line = Obj("AimLine");
         line.AddComponent<LineRenderer>().sharedMaterial = new Material("AimLine");
