@@ -53,6 +53,7 @@ public static partial class Scenes
         {
             GameObject item = SeaQuad(name, null, name, 0, 0, 0, 1, 1);
             item.AddComponent<StationaryObjectView>();
+            SeaQuad("Shadow", item, name + "Shadow", 0, 0, 0.5f, 1, 1).AddComponent<StationaryShadow>();
             Engine.Assets["Stationary/" + name] = Engine.Prefab(item);
         }
         world.StationaryCreator = Obj("StationaryCreator").AddComponent<StationaryCreator>();
@@ -244,9 +245,9 @@ public static partial class Scenes
         GameObject air = Obj("Aircraft");
         PlayerProjectileAircraftView aircraft = air.AddComponent<PlayerProjectileAircraftView>();
         SeaAnim(air, false, new AnimationClip("MuzzleFlash", 0.1f) { wrapMode = WrapMode.Loop });
-        SeaQuad("Image", air, "Aircraft", 0, 0, 0, 40, 40);
+        GameObject airImage = SeaQuad("Image", air, "Aircraft", 0, 0, 0, 40, 40);
         SeaQuad("DamageArea", air, "AircraftDamageArea", 0, 0, 5, 1, 1);
-        SeaQuad("Shadow", air, "AircraftShadow", 0, 0, 10, 20, 20);
+        SeaQuad("Shadow", air, "AircraftShadow", 0, 0, 10, 20, 20).AddComponent<ProjectileShadow>().parentGameObject = airImage.transform;
         SeaQuad("MuzzleFlash", air, "MuzzleFlash", 0, 0, -1, 20, 10).renderer.enabled = false;
         aircraft.LynxAttackPrefab = SeaFx(pooled, "LynxAttack", 1, 40);
         SeaBooms(aircraft, booms);
@@ -286,6 +287,9 @@ public static partial class Scenes
             layer.AddComponent<MeshFilter>();
             layer.AddComponent<SetRenderQueue>();
         }
+        ShadowPlayerShip shipShadow = image.transform.FindChild("Shadow").gameObject.AddComponent<ShadowPlayerShip>();
+        shipShadow.Height = 10;
+        shipShadow.Depth = 1;
         SeaQuad("Turret1Image", image, null, 0, 0, 0, 1, 1);
         SeaQuad("Turret2Image", image, null, 0, 0, 0, 1, 1);
         for (int i = 1; i <= 3; i++) Obj("DamageSmoke" + i, ship, 60 - 40 * i, 0, -5);
