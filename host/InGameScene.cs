@@ -53,6 +53,7 @@ public static partial class Scenes
         {
             GameObject item = SeaQuad(name, null, name, 0, 0, 0, 1, 1);
             item.AddComponent<StationaryObjectView>();
+            SeaQuad("Shadow", item, name + "Shadow", 0, 0, 0.5f, 1, 1).AddComponent<StationaryShadow>();
             Engine.Assets["Stationary/" + name] = Engine.Prefab(item);
         }
         world.StationaryCreator = Obj("StationaryCreator").AddComponent<StationaryCreator>();
@@ -121,6 +122,9 @@ public static partial class Scenes
         bits.smoke = Obj("Smoke", bit).AddComponent<ParticleEmitter>();
         bits.fire = Obj("Fire", bit).AddComponent<ParticleEmitter>();
         booms[4] = SeaPool(pooled, bit);
+        ExplosionParent machinery = booms[2].gameObject.AddComponent<ExplosionParent>();
+        machinery.MachineryParts = new List<GameObject> { Obj("Machinery1", booms[2].gameObject), Obj("Machinery2", booms[2].gameObject) };
+        machinery.MachineryParts.ForEach(part => Engine.Prefab(part).AddComponent<ParticleEmitter>());
 
         GameObject line = Obj("AimLine");
         line.AddComponent<LineRenderer>().sharedMaterial = new Material("AimLine");
@@ -174,6 +178,8 @@ public static partial class Scenes
         SeaQuad("Attachment", enemy, null, 0, 0, -3, 1, 1);
         SeaQuad("ImageFuselage", enemy, null, 0, 0, -1, 1, 1).renderer.enabled = false;
         craft.wake = Obj("Wake", enemy, -20, 0, 2).AddComponent<ParticleEmitter>();
+        craft.WingTipTrail = Engine.Prefab(Obj("WingTipTrail"));
+        craft.WingTipTrail.AddComponent<TimedTrailRenderer>();
         SeaHelpFinger(enemy, help).enemyCraft = craft;
         craft.CraftMaterials = SeaTypeMats(typeof(EnemyType), "");
         craft.CraftDamageMaterials = SeaTypeMats(typeof(EnemyType), "Damaged");
@@ -184,7 +190,14 @@ public static partial class Scenes
         craft.SiloSecondaryMaterial = new Material("RocketSiloOpen");
         craft.Type209SecondaryMaterial = new Material("IK209SubSurfaced");
         craft.AttachmentMaterials = new List<Material>();
-        craft.DebrisPrefabs = new List<Debris>();
+        GameObject debris = SeaQuad("Debris", null, null, 0, 0, 0, 40, 40);
+        debris.AddComponent<SetRenderQueue>();
+        debris.AddComponent<StationaryObjectView>();
+        SeaAnim(debris, false, new AnimationClip("DebrisSink", 2, "Remove"), new AnimationClip("DebrisHitWater", 1));
+        SeaQuad("Shadow", debris, null, 0, 0, 10, 1, 1).AddComponent<Shadow>();
+        craft.DebrisPrefabs = new List<Debris> { Engine.Prefab(debris).AddComponent<Debris>() };
+        craft.CraftBrokenMaterials = SeaTypeMats(typeof(EnemyType), "Broken");
+        craft.CraftBrokenShadowMaterials = SeaTypeMats(typeof(EnemyType), "BrokenShadow");
         craft.MissileWarningPrefab = warning;
         SeaBooms(craft, booms);
         world.EnemyCraftPrefab = Engine.Prefab(enemy).GetComponent<EnemyCraftView>();
@@ -231,10 +244,11 @@ public static partial class Scenes
 
         GameObject air = Obj("Aircraft");
         PlayerProjectileAircraftView aircraft = air.AddComponent<PlayerProjectileAircraftView>();
-        SeaQuad("Image", air, "Aircraft", 0, 0, 0, 40, 40);
+        SeaAnim(air, false, new AnimationClip("MuzzleFlash", 0.1f) { wrapMode = WrapMode.Loop });
+        GameObject airImage = SeaQuad("Image", air, "Aircraft", 0, 0, 0, 40, 40);
         SeaQuad("DamageArea", air, "AircraftDamageArea", 0, 0, 5, 1, 1);
-        SeaQuad("Shadow", air, "AircraftShadow", 0, 0, 10, 20, 20);
-        SeaQuad("MuzzleFlash", air, "MuzzleFlash", 0, 0, -1, 20, 10);
+        SeaQuad("Shadow", air, "AircraftShadow", 0, 0, 10, 20, 20).AddComponent<ProjectileShadow>().parentGameObject = airImage.transform;
+        SeaQuad("MuzzleFlash", air, "MuzzleFlash", 0, 0, -1, 20, 10).renderer.enabled = false;
         aircraft.LynxAttackPrefab = SeaFx(pooled, "LynxAttack", 1, 40);
         SeaBooms(aircraft, booms);
         world.AircraftPrefab = Engine.Prefab(air).GetComponent<PlayerProjectileAircraftView>();
@@ -273,6 +287,9 @@ public static partial class Scenes
             layer.AddComponent<MeshFilter>();
             layer.AddComponent<SetRenderQueue>();
         }
+        ShadowPlayerShip shipShadow = image.transform.FindChild("Shadow").gameObject.AddComponent<ShadowPlayerShip>();
+        shipShadow.Height = 10;
+        shipShadow.Depth = 1;
         SeaQuad("Turret1Image", image, null, 0, 0, 0, 1, 1);
         SeaQuad("Turret2Image", image, null, 0, 0, 0, 1, 1);
         for (int i = 1; i <= 3; i++) Obj("DamageSmoke" + i, ship, 60 - 40 * i, 0, -5);
