@@ -65,10 +65,25 @@ namespace BattleGroupModel
 		public float Duration;
 		public float TurretSize;
 
-		public bool IsDefenceGun() { return Defence; }
-		public bool IsGun() { return ProjectileImageType >= ProjectileImageType.MediumBullet && ProjectileImageType <= ProjectileImageType.IowaBullet; }
-		public bool IsMissile() { return ProjectileImageType == ProjectileImageType.MediumMissile || ProjectileImageType == ProjectileImageType.LargeMissile; }
-		public bool IsAircraft() { return WeaponType == WeaponType.Helicopter || WeaponType == WeaponType.Jets; }
+		public bool IsDefenceGun()
+		{
+			return Defence;
+		}
+
+		public bool IsGun()
+		{
+			return ProjectileImageType >= ProjectileImageType.MediumBullet && ProjectileImageType <= ProjectileImageType.IowaBullet;
+		}
+
+		public bool IsMissile()
+		{
+			return ProjectileImageType == ProjectileImageType.MediumMissile || ProjectileImageType == ProjectileImageType.LargeMissile;
+		}
+
+		public bool IsAircraft()
+		{
+			return WeaponType == WeaponType.Helicopter || WeaponType == WeaponType.Jets;
+		}
 	}
 
 	/// <summary>
@@ -142,8 +157,15 @@ namespace BattleGroupModel
 		public int DrawOrder;
 		public bool RandomMovement;
 
-		public float GetSizeX() { return Size; }
-		public float GetSizeY() { return SizeY == 0 ? Size : SizeY; }
+		public float GetSizeX()
+		{
+			return Size;
+		}
+
+		public float GetSizeY()
+		{
+			return SizeY == 0 ? Size : SizeY;
+		}
 	}
 
 	public class ConversationSection

@@ -131,7 +131,11 @@ namespace BattleGroupModel
 		public float NormalizedHeight { get { return Category == Category.AntiAir ? 1 : 0; } }
 		public Vector2 Right { get { return new Vector2(Forward.Y, -Forward.X); } }
 		public int CurrentDamagePhase { get { return (maxHitPoints - HitPoints) * 3 / maxHitPoints; } }
-		public bool IsInactive() { return age < spawn.InactiveTime; }
+
+		public bool IsInactive()
+		{
+			return age < spawn.InactiveTime;
+		}
 
 		bool Surfaced { get { return age - lastFired < SurfaceTime; } }
 
@@ -150,7 +154,10 @@ namespace BattleGroupModel
 			get { return waypoint < spawn.Waypoints.Count ? spawn.Waypoints[waypoint] : (Vector2?)null; }
 		}
 
-		public void AddMissileDeflectedLisetner(Action<IEnemyCraft> listener) { missileDeflected += listener; }
+		public void AddMissileDeflectedLisetner(Action<IEnemyCraft> listener)
+		{
+			missileDeflected += listener;
+		}
 
 		internal void Deflect()
 		{
@@ -277,7 +284,10 @@ namespace BattleGroupModel
 			get { return !IsBomb && data.Weapon != EnemyMissileLaunchType.Torpedo_Fast && data.Weapon != EnemyMissileLaunchType.Torpedo_Slow; }
 		}
 
-		public void AddBombMissedTargetListener(Action<IEnemyMissile> listener) { bombMissedTarget += listener; }
+		public void AddBombMissedTargetListener(Action<IEnemyMissile> listener)
+		{
+			bombMissedTarget += listener;
+		}
 
 		internal override void Update(float deltaTime)
 		{

@@ -51,9 +51,15 @@ namespace BattleGroupModel
 		public bool DisableWake { get { return PlayerCraftData.DisableWake; } }
 
 		/// <summary>An escort the player protects but does not command.</summary>
-		public bool IsNPC() { return PlayerCraftPosition == PlayerCraftPosition.Escort; }
+		public bool IsNPC()
+		{
+			return PlayerCraftPosition == PlayerCraftPosition.Escort;
+		}
 
-		public void AddHitByEMPListener(Action listener) { hitByEmp += listener; }
+		public void AddHitByEMPListener(Action listener)
+		{
+			hitByEmp += listener;
+		}
 
 		internal bool HasAbility(SpecialAbility ability)
 		{
@@ -156,10 +162,20 @@ namespace BattleGroupModel
 			get { return Ability == SpecialAbility.ECM || Ability == SpecialAbility.NoDamage || Ability == SpecialAbility.DamageControl; }
 		}
 
-		public float GetWeaponScale() { return WeaponData.TurretSize; }
+		public float GetWeaponScale()
+		{
+			return WeaponData.TurretSize;
+		}
 
-		public void AddOnCIWSAbouttoFireListeners(Action<IPlayerWeapon, IEnemy> listener) { ciwsAboutToFire += listener; }
-		public void AddOnCIWSFiredListener(Action<IPlayerWeapon, List<IEnemy>> listener) { ciwsFired += listener; }
+		public void AddOnCIWSAbouttoFireListeners(Action<IPlayerWeapon, IEnemy> listener)
+		{
+			ciwsAboutToFire += listener;
+		}
+
+		public void AddOnCIWSFiredListener(Action<IPlayerWeapon, List<IEnemy>> listener)
+		{
+			ciwsFired += listener;
+		}
 
 		public FireAtPositionResult CanFire(Vector2 position)
 		{
@@ -301,10 +317,20 @@ namespace BattleGroupModel
 		public WeaponData WeaponData { get { return weapon.WeaponData; } }
 		public IPlayerWeapon ParentWeapon { get { return weapon; } }
 
-		public IGameObject ToGameObject() { return this; }
+		public IGameObject ToGameObject()
+		{
+			return this;
+		}
 
-		public void AddOnAircraftAbouttoFire(Action<IPlayerProjectile, IEnemy> listener) { aircraftAboutToFire += listener; }
-		public void RemoveAircraftAbouttoFire(Action<IPlayerProjectile, IEnemy> listener) { aircraftAboutToFire -= listener; }
+		public void AddOnAircraftAbouttoFire(Action<IPlayerProjectile, IEnemy> listener)
+		{
+			aircraftAboutToFire += listener;
+		}
+
+		public void RemoveAircraftAbouttoFire(Action<IPlayerProjectile, IEnemy> listener)
+		{
+			aircraftAboutToFire -= listener;
+		}
 
 		internal override void Update(float deltaTime)
 		{

@@ -16,15 +16,45 @@ namespace BattleGroupModel
 			Y = y;
 		}
 
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.X + b.X, a.Y + b.Y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.X - b.X, a.Y - b.Y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.X, -a.Y); }
-		public static Vector2 operator *(Vector2 a, float f) { return new Vector2(a.X * f, a.Y * f); }
-		public static Vector2 operator *(float f, Vector2 a) { return new Vector2(a.X * f, a.Y * f); }
+		public static Vector2 operator +(Vector2 a, Vector2 b)
+		{
+			return new Vector2(a.X + b.X, a.Y + b.Y);
+		}
 
-		public float Magnitude() { return (float)Math.Sqrt(X * X + Y * Y); }
-		public float MagnitudeSquared() { return X * X + Y * Y; }
-		public float Dot(Vector2 other) { return X * other.X + Y * other.Y; }
+		public static Vector2 operator -(Vector2 a, Vector2 b)
+		{
+			return new Vector2(a.X - b.X, a.Y - b.Y);
+		}
+
+		public static Vector2 operator -(Vector2 a)
+		{
+			return new Vector2(-a.X, -a.Y);
+		}
+
+		public static Vector2 operator *(Vector2 a, float f)
+		{
+			return new Vector2(a.X * f, a.Y * f);
+		}
+
+		public static Vector2 operator *(float f, Vector2 a)
+		{
+			return new Vector2(a.X * f, a.Y * f);
+		}
+
+		public float Magnitude()
+		{
+			return (float)Math.Sqrt(X * X + Y * Y);
+		}
+
+		public float MagnitudeSquared()
+		{
+			return X * X + Y * Y;
+		}
+
+		public float Dot(Vector2 other)
+		{
+			return X * other.X + Y * other.Y;
+		}
 
 		/// <summary>
 		/// Makes this vector one unit long (a zero vector stays zero) and returns it.
@@ -59,6 +89,9 @@ namespace BattleGroupModel
 		public int X;
 		public int Y;
 
-		public static implicit operator Vector2(iVector2 v) { return new Vector2(v.X, v.Y); }
+		public static implicit operator Vector2(iVector2 v)
+		{
+			return new Vector2(v.X, v.Y);
+		}
 	}
 }

@@ -11,7 +11,10 @@ namespace BattleGroupModel
 	{
 		event Action<T> listeners;
 
-		public void Add(Action<T> listener) { listeners += listener; }
+		public void Add(Action<T> listener)
+		{
+			listeners += listener;
+		}
 
 		internal void Raise(T obj)
 		{
@@ -24,11 +27,20 @@ namespace BattleGroupModel
 		public int TotalPoints { get; private set; }
 
 		/// <summary>The points won as a share (0 to 1) of the given total.</summary>
-		public float GetPercentage(int total) { return total == 0 ? 0 : (float)TotalPoints / total; }
+		public float GetPercentage(int total)
+		{
+			return total == 0 ? 0 : (float)TotalPoints / total;
+		}
 
-		public void DEBUG_SetPoints(int points) { TotalPoints = points; }
+		public void DEBUG_SetPoints(int points)
+		{
+			TotalPoints = points;
+		}
 
-		internal void Add(int points) { TotalPoints += points; }
+		internal void Add(int points)
+		{
+			TotalPoints += points;
+		}
 	}
 
 	public static class GameWorld
@@ -54,7 +66,10 @@ namespace BattleGroupModel
 		public Vector2 Forward { get; protected set; }
 		public bool WentOutOfBounds { get; protected set; }
 
-		public void AddGameObjectDamagedListener(Action<IGameObject, int, Vector2?> listener) { damaged += listener; }
+		public void AddGameObjectDamagedListener(Action<IGameObject, int, Vector2?> listener)
+		{
+			damaged += listener;
+		}
 
 		protected void RaiseDamaged(int amount, Vector2? origin)
 		{
@@ -93,7 +108,10 @@ namespace BattleGroupModel
 		public Vector2? WorldMovement { get; internal set; }
 
 		/// <summary>Told when a special ability starts (true) or ends (false) on a weapon.</summary>
-		public void AddPowerupActivatedListener(Action<bool, IPlayerWeapon, SpecialAbility> listener) { powerupActivated += listener; }
+		public void AddPowerupActivatedListener(Action<bool, IPlayerWeapon, SpecialAbility> listener)
+		{
+			powerupActivated += listener;
+		}
 
 		/// <summary>True while an aim-indicator ability covers that kind of enemy.</summary>
 		public bool AimIndicatorActivated(GameObjectType type)
@@ -236,15 +254,27 @@ namespace BattleGroupModel
 			return ship;
 		}
 
-		internal WeaponData GetWeaponData(WeaponType type) { return weaponData.First(w => w.WeaponType == type); }
+		internal WeaponData GetWeaponData(WeaponType type)
+		{
+			return weaponData.First(w => w.WeaponType == type);
+		}
 
-		EnemyData GetEnemyData(EnemyType type) { return enemyData.First(e => e.EnemyType == type); }
+		EnemyData GetEnemyData(EnemyType type)
+		{
+			return enemyData.First(e => e.EnemyType == type);
+		}
 
 		/// <summary>Told of each conversation of the level at its time, with the level's patrol flag.</summary>
-		public void AddConversationListener(Action<List<ConversationSection>, bool> listener) { conversationStarted += listener; }
+		public void AddConversationListener(Action<List<ConversationSection>, bool> listener)
+		{
+			conversationStarted += listener;
+		}
 
 		/// <summary>Told of each stationary object at its time, with how far the fleet has moved by then.</summary>
-		public void AddStationaryObjectListener(Action<StationaryObjectSpawn, Vector2> listener) { stationaryObjectSpawned += listener; }
+		public void AddStationaryObjectListener(Action<StationaryObjectSpawn, Vector2> listener)
+		{
+			stationaryObjectSpawned += listener;
+		}
 
 		/// <summary>
 		/// Advances the battle. The first call brings in the ships (WorldObjects' add events).
@@ -285,7 +315,10 @@ namespace BattleGroupModel
 		}
 
 		/// <summary>The primary ship is gone.</summary>
-		public bool DidPlayerLose() { return primary.IsDead; }
+		public bool DidPlayerLose()
+		{
+			return primary.IsDead;
+		}
 
 		/// <summary>Every spawn has come and no enemy is left (or DEBUG_PlayerWon), with the primary ship afloat.</summary>
 		public bool PlayerWon()
