@@ -63,7 +63,9 @@ public class SaveGame
 		return UnlockedAbilities.Contains(type + " " + ability);
 	}
 
-	/// <summary>The ability a purchased ship can buy next (ABILITY_1 first), or null.</summary>
+	/// <summary>
+	/// The ability a purchased ship can buy next (ABILITY_1 first), or null.
+	/// </summary>
 	private Ability? NextAbility(PlayerCraftType type)
 	{
 		if (!IsShipPurchased(type))

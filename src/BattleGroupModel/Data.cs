@@ -11,13 +11,17 @@ namespace BattleGroupModel
 	{
 		public PlayerCraftType PlayerCraftType;
 		public int HullStrength;
-		/// <summary>Full width and height of the hull.</summary>
+		/// <summary>
+		/// Full width and height of the hull.
+		/// </summary>
 		public iVector2 Bounds;
 		public WeaponType Weapon1;
 		public WeaponType Weapon2;
 		public int Weapon1Ammo;
 		public int Weapon2Ammo;
-		/// <summary>Turret offsets from the ship's middle.</summary>
+		/// <summary>
+		/// Turret offsets from the ship's middle.
+		/// </summary>
 		public iVector2 Weapon1Position;
 		public iVector2 Weapon2Position;
 		public SpecialAbility SpecialAbility1;
@@ -52,7 +56,9 @@ namespace BattleGroupModel
 		public ProjectileImageType ProjectileImageType;
 		public WeaponDamageRadius WeaponRadius;
 		public WeaponDetonation WeaponDetonation;
-		/// <summary>Also shoots by itself at enemy missiles that come within Range.</summary>
+		/// <summary>
+		/// Also shoots by itself at enemy missiles that come within Range.
+		/// </summary>
 		public bool Defence;
 		public int Damage;
 		public float Radius;
@@ -61,7 +67,9 @@ namespace BattleGroupModel
 		public float ReloadTime;
 		public int Salvo;
 		public float SalvoDelay;
-		/// <summary>Aircraft: seconds they stay over their destination.</summary>
+		/// <summary>
+		/// Aircraft: seconds they stay over their destination.
+		/// </summary>
 		public float Duration;
 		public float TurretSize;
 
@@ -98,12 +106,16 @@ namespace BattleGroupModel
 		public bool IsLargePlane;
 		public bool IsBuilding;
 		public bool IsBoss;
-		/// <summary>Shows its secondary look for a while after each shot.</summary>
+		/// <summary>
+		/// Shows its secondary look for a while after each shot.
+		/// </summary>
 		public bool SecondaryMode;
 		public int HitPoints;
 		public int Points;
 		public float Speed;
-		/// <summary>Degrees per second; 0 turns at once.</summary>
+		/// <summary>
+		/// Degrees per second; 0 turns at once.
+		/// </summary>
 		public float TurnRate;
 		public float DamageRadius;
 		public float Size;
@@ -112,9 +124,13 @@ namespace BattleGroupModel
 		public float ReloadTime;
 		public float MissileSpeed;
 		public int MissileDamage;
-		/// <summary>Bombs land up to this far from where they were aimed.</summary>
+		/// <summary>
+		/// Bombs land up to this far from where they were aimed.
+		/// </summary>
 		public float Spread;
-		/// <summary>Its hits disable the ship for a while.</summary>
+		/// <summary>
+		/// Its hits disable the ship for a while.
+		/// </summary>
 		public bool Emp;
 		public float ShowAimpointHelperTime;
 		public bool StopAndFireAtFinalDestination;
@@ -187,12 +203,18 @@ namespace BattleGroupModel
 	/// </summary>
 	public class LevelData
 	{
-		/// <summary>Shown while the level loads.</summary>
+		/// <summary>
+		/// Shown while the level loads.
+		/// </summary>
 		public string Hint;
-		/// <summary>The conversations are patrol radio.</summary>
+		/// <summary>
+		/// The conversations are patrol radio.
+		/// </summary>
 		public bool Patrol;
 		public int MaxEnemies;
-		/// <summary>The fleet's velocity; the scenery moves the other way.</summary>
+		/// <summary>
+		/// The fleet's velocity; the scenery moves the other way.
+		/// </summary>
 		public Vector2 WorldMovement;
 		public List<EnemySpawn> EnemySpawns = new List<EnemySpawn>();
 		public List<StationaryObjectSpawn> StationaryObjects = new List<StationaryObjectSpawn>();

@@ -15,7 +15,9 @@ namespace BattleGroupModel
 			this.ship = ship;
 		}
 
-		/// <summary>Where the targeted ship is, or null when the fleet is gone.</summary>
+		/// <summary>
+		/// Where the targeted ship is, or null when the fleet is gone.
+		/// </summary>
 		public Vector2? GetPosition(WorldObjects worldObjects)
 		{
 			PlayerCraft craft = worldObjects.GetPlayerCraft(ship);
@@ -31,7 +33,9 @@ namespace BattleGroupModel
 		const float WarningDistance = 150;
 
 		protected int maxHitPoints, points;
-		/// <summary>How far from its middle a burst still hits it.</summary>
+		/// <summary>
+		/// How far from its middle a burst still hits it.
+		/// </summary>
 		internal float HitRadius;
 
 		public int HitPoints { get; protected set; }
@@ -57,7 +61,9 @@ namespace BattleGroupModel
 			return point;
 		}
 
-		/// <summary>A hit; at 0 hit points it is dead and its points are won.</summary>
+		/// <summary>
+		/// A hit; at 0 hit points it is dead and its points are won.
+		/// </summary>
 		internal void Damage(int amount, Vector2 origin)
 		{
 			HitPoints = Math.Max(0, HitPoints - amount);
@@ -69,7 +75,9 @@ namespace BattleGroupModel
 			}
 		}
 
-		/// <summary>Leaves the world when outside the play area.</summary>
+		/// <summary>
+		/// Leaves the world when outside the play area.
+		/// </summary>
 		protected bool LeftPlayArea()
 		{
 			WentOutOfBounds = !World.InPlayArea(Position);
@@ -278,7 +286,9 @@ namespace BattleGroupModel
 
 		bool IsBomb { get { return data.Weapon == EnemyMissileLaunchType.Bomb; } }
 
-		/// <summary>Guided: missiles and rockets, which ECM turns away.</summary>
+		/// <summary>
+		/// Guided: missiles and rockets, which ECM turns away.
+		/// </summary>
 		public bool EngineFiring
 		{
 			get { return !IsBomb && data.Weapon != EnemyMissileLaunchType.Torpedo_Fast && data.Weapon != EnemyMissileLaunchType.Torpedo_Slow; }

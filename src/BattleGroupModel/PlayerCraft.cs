@@ -50,7 +50,9 @@ namespace BattleGroupModel
 		public iVector2 Bounds { get { return PlayerCraftData.Bounds; } }
 		public bool DisableWake { get { return PlayerCraftData.DisableWake; } }
 
-		/// <summary>An escort the player protects but does not command.</summary>
+		/// <summary>
+		/// An escort the player protects but does not command.
+		/// </summary>
 		public bool IsNPC()
 		{
 			return PlayerCraftPosition == PlayerCraftPosition.Escort;

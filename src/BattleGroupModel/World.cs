@@ -26,7 +26,9 @@ namespace BattleGroupModel
 	{
 		public int TotalPoints { get; private set; }
 
-		/// <summary>The points won as a share (0 to 1) of the given total.</summary>
+		/// <summary>
+		/// The points won as a share (0 to 1) of the given total.
+		/// </summary>
 		public float GetPercentage(int total)
 		{
 			return total == 0 ? 0 : (float)TotalPoints / total;
@@ -45,9 +47,13 @@ namespace BattleGroupModel
 
 	public static class GameWorld
 	{
-		/// <summary>The player's ships take no damage.</summary>
+		/// <summary>
+		/// The player's ships take no damage.
+		/// </summary>
 		public static bool GodMode;
-		/// <summary>The points of the battle under way; a new World starts them at 0.</summary>
+		/// <summary>
+		/// The points of the battle under way; a new World starts them at 0.
+		/// </summary>
 		public static Scores Scores;
 	}
 
@@ -97,23 +103,31 @@ namespace BattleGroupModel
 		public readonly EventManager<IPlayerProjectile> PlayerProjectileAdded = new EventManager<IPlayerProjectile>();
 		public readonly EventManager<IPlayerProjectile> PlayerProjectileRemoved = new EventManager<IPlayerProjectile>();
 
-		/// <summary>Everything, in the order it came; World.Update runs them in this order.</summary>
+		/// <summary>
+		/// Everything, in the order it came; World.Update runs them in this order.
+		/// </summary>
 		internal readonly List<WorldObject> All = new List<WorldObject>();
 		event Action<bool, IPlayerWeapon, SpecialAbility> powerupActivated;
 
 		public int NumEnemies { get { return EnemyCrafts.Count; } }
 		public int MaxEnemies { get; internal set; }
 		public int NumSubs { get { return EnemyCrafts.Count(e => e.Category == Category.AntiSubmarine); } }
-		/// <summary>The fleet's velocity (the level's); the scenery moves the other way.</summary>
+		/// <summary>
+		/// The fleet's velocity (the level's); the scenery moves the other way.
+		/// </summary>
 		public Vector2? WorldMovement { get; internal set; }
 
-		/// <summary>Told when a special ability starts (true) or ends (false) on a weapon.</summary>
+		/// <summary>
+		/// Told when a special ability starts (true) or ends (false) on a weapon.
+		/// </summary>
 		public void AddPowerupActivatedListener(Action<bool, IPlayerWeapon, SpecialAbility> listener)
 		{
 			powerupActivated += listener;
 		}
 
-		/// <summary>True while an aim-indicator ability covers that kind of enemy.</summary>
+		/// <summary>
+		/// True while an aim-indicator ability covers that kind of enemy.
+		/// </summary>
 		public bool AimIndicatorActivated(GameObjectType type)
 		{
 			return AbilityActive(type == GameObjectType.EnemyCraft ? SpecialAbility.AimIndicatorEnemy : SpecialAbility.AimIndicatorMissiles);
@@ -162,13 +176,17 @@ namespace BattleGroupModel
 			}
 		}
 
-		/// <summary>The live ship at that place in the fleet, else any live ship, else null.</summary>
+		/// <summary>
+		/// The live ship at that place in the fleet, else any live ship, else null.
+		/// </summary>
 		internal PlayerCraft GetPlayerCraft(PlayerCraftPosition position)
 		{
 			return All.OfType<PlayerCraft>().Where(c => !c.Removed).OrderBy(c => c.PlayerCraftPosition == position ? 0 : 1).FirstOrDefault();
 		}
 
-		/// <summary>The live ship whose hull covers the point, or null.</summary>
+		/// <summary>
+		/// The live ship whose hull covers the point, or null.
+		/// </summary>
 		internal PlayerCraft CraftAt(Vector2 point)
 		{
 			return All.OfType<PlayerCraft>().FirstOrDefault(c => !c.Removed && Math.Abs(point.X - c.Position.X) <= c.Bounds.X / 2f && Math.Abs(point.Y - c.Position.Y) <= c.Bounds.Y / 2f);
@@ -179,7 +197,9 @@ namespace BattleGroupModel
 			return All.OfType<PlayerCraft>().Any(c => !c.Removed && (c.Position - point).Magnitude() < distance);
 		}
 
-		/// <summary>The live enemies of that kind within the distance of the point (their size counted), nearest first.</summary>
+		/// <summary>
+		/// The live enemies of that kind within the distance of the point (their size counted), nearest first.
+		/// </summary>
 		internal List<T> EnemiesNear<T>(Vector2 point, float distance) where T : Enemy
 		{
 			return All.OfType<T>().Where(e => !e.Removed && (e.Position - point).Magnitude() <= distance + e.HitRadius)
@@ -193,7 +213,9 @@ namespace BattleGroupModel
 	/// </summary>
 	public class World
 	{
-		/// <summary>Where the ships sit; enemies outside the play area (the 960 x 640 screen and a margin) are gone.</summary>
+		/// <summary>
+		/// Where the ships sit; enemies outside the play area (the 960 x 640 screen and a margin) are gone.
+		/// </summary>
 		static readonly Vector2 PrimaryPosition = new Vector2(-320, 60), SecondaryPosition = new Vector2(-320, -130);
 		internal const float ScreenHalfWidth = 480, ScreenHalfHeight = 320, PlayAreaMargin = 150;
 
@@ -209,9 +231,13 @@ namespace BattleGroupModel
 
 		public LevelData Level { get; private set; }
 		public WorldObjects WorldObjects { get; private set; }
-		/// <summary>Seconds of battle so far.</summary>
+		/// <summary>
+		/// Seconds of battle so far.
+		/// </summary>
 		public float GameTime { get; private set; }
-		/// <summary>The points all of the level's enemies are worth.</summary>
+		/// <summary>
+		/// The points all of the level's enemies are worth.
+		/// </summary>
 		public int TotalPoints { get; private set; }
 		public bool DEBUG_PlayerWon;
 
@@ -264,13 +290,17 @@ namespace BattleGroupModel
 			return enemyData.First(e => e.EnemyType == type);
 		}
 
-		/// <summary>Told of each conversation of the level at its time, with the level's patrol flag.</summary>
+		/// <summary>
+		/// Told of each conversation of the level at its time, with the level's patrol flag.
+		/// </summary>
 		public void AddConversationListener(Action<List<ConversationSection>, bool> listener)
 		{
 			conversationStarted += listener;
 		}
 
-		/// <summary>Told of each stationary object at its time, with how far the fleet has moved by then.</summary>
+		/// <summary>
+		/// Told of each stationary object at its time, with how far the fleet has moved by then.
+		/// </summary>
 		public void AddStationaryObjectListener(Action<StationaryObjectSpawn, Vector2> listener)
 		{
 			stationaryObjectSpawned += listener;
@@ -314,13 +344,17 @@ namespace BattleGroupModel
 			WorldObjects.RemoveDead();
 		}
 
-		/// <summary>The primary ship is gone.</summary>
+		/// <summary>
+		/// The primary ship is gone.
+		/// </summary>
 		public bool DidPlayerLose()
 		{
 			return primary.IsDead;
 		}
 
-		/// <summary>Every spawn has come and no enemy is left (or DEBUG_PlayerWon), with the primary ship afloat.</summary>
+		/// <summary>
+		/// Every spawn has come and no enemy is left (or DEBUG_PlayerWon), with the primary ship afloat.
+		/// </summary>
 		public bool PlayerWon()
 		{
 			return !DidPlayerLose() && (DEBUG_PlayerWon || (nextSpawn == EnemySpawns.Count && WorldObjects.NumEnemies == 0));
