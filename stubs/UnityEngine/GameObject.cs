@@ -16,16 +16,13 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			Engine.objects.Add(this);
 			t = new Transform();
 			Attach(t);
-			foreach (var c in components) AddComponent(c);
 		}
-
-		public GameObject() : this("New Game Object") { }
 
 		internal bool InScene { get { return !asset && !destroyed; } }
 		public Transform transform { get { return t; } }
@@ -132,19 +129,13 @@ namespace UnityEngine
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 
 		public Renderer renderer { get { return go.renderer; } }
-		public Collider collider { get { return go.collider; } }
 		public Animation animation { get { return go.animation; } }
 		public AudioSource audio { get { return go.audio; } }
 		public Camera camera { get { return go.camera; } }
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
-
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 
 		internal virtual bool isEnabled { get { return true; } }
 
