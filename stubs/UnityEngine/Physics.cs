@@ -1,4 +1,4 @@
-// Stand-in for the engine's colliders and ray casts: BoxCollider and SphereCollider give world bounds
+// Stand-in for the engine's colliders and ray casts: BoxCollider gives world bounds
 // (axis-aligned), and Physics.RaycastAll returns every active, enabled collider whose bounds the ray passes.
 using System.Collections.Generic;
 
@@ -19,22 +19,6 @@ namespace UnityEngine
 		public override Bounds bounds
 		{
 			get { return new Bounds(transform.TransformPoint(center), Physics.Span(transform.rotation, Vector3.Scale(size, transform.lossyScale))); }
-		}
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				float d = 2 * radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-				return new Bounds(transform.TransformPoint(center), new Vector3(d, d, d));
-			}
 		}
 	}
 
