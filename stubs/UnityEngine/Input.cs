@@ -18,10 +18,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return down[button]; }
 		public static bool GetMouseButtonUp(int button) { return up[button]; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static int touchCount { get { return touchList.Count; } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static string inputString { get { return typed; } }
 
 		public static void SetMouse(float x, float y) { mouse = new Vector3(x, y, 0); }
@@ -66,14 +63,11 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space, Plus, Minus, Equals, Period, Comma, Slash,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow, Delete, F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12
+		Backspace, Return, Escape, Plus, Minus, Equals, Alpha1, Alpha2, Alpha3, G, K, M, U, Z
 	}
 
 	public static class Screen
