@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
+	public enum WrapMode { Default, Loop }
 
 	public class AnimationClip : Object
 	{
@@ -15,8 +15,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		internal string endEvent;
 		internal object endArgument;
-
-		public AnimationClip() { }
 
 		/// Stand-in-only: a clip of a name and length; endEvent (with an int, float or string argument or
 		/// none) is sent to the animated object when the clip ends.
@@ -112,18 +110,12 @@ namespace UnityEngine
 			{
 				if (!s.playing) continue;
 				s.time += dt * s.speed;
-				var mode = s.clip.wrapMode;
-				if (mode == WrapMode.Loop || mode == WrapMode.PingPong)
+				if (s.clip.wrapMode == WrapMode.Loop)
 				{
 					if (s.length > 0) s.time = (s.time % s.length + s.length) % s.length;
 					continue;
 				}
 				if (s.speed >= 0 ? s.time < s.length : s.time > 0) continue;
-				if (mode == WrapMode.ClampForever)
-				{
-					s.time = Mathf.Clamp(s.time, 0, s.length);
-					continue;
-				}
 				Rewind(s);
 				if (s.clip.endEvent != null) go.SendMessage(s.clip.endEvent, s.clip.endArgument);
 				if (!live) return;
