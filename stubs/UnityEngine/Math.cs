@@ -1,7 +1,6 @@
 // Stand-in for the engine's math types: Mathf, Vector2, Vector3, Quaternion, Color, Bounds, Ray and Random.
 // Quaternion.Euler applies z, then x, then y (about world axes); angles are in degrees unless named radians.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -47,7 +46,6 @@ namespace UnityEngine
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -113,11 +111,6 @@ namespace UnityEngine
 				dir = Quaternion.AngleAxis(maxRadiansDelta * Mathf.Rad2Deg, axis) * cd;
 			}
 			return dir * Mathf.MoveTowards(cm, tm, maxMagnitudeDelta);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 		}
 	}
 
@@ -230,7 +223,6 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { c = center; e = size * 0.5f; }
 
-		public Vector3 center { get { return c; } }
 		public Vector3 extents { get { return e; } }
 		public Vector3 size { get { return e * 2; } }
 		public Vector3 min { get { return c - e; } }
