@@ -25,8 +25,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return o != null; }
 
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
 		public static Object Instantiate(Object original)
 		{
 			return Clone(original, null, null);
@@ -97,7 +95,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// Copies what a scene file would keep: every field of engine components, public and [SerializeField]
+		/// Copies what a scene file would keep: every field of engine components, public
 		/// fields of the game's serializable types; lists and arrays are copied, references into the source
 		/// hierarchy point at the clone's counterparts.
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
@@ -108,7 +106,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsNotSerialized || f.IsInitOnly) continue;
-					if (!engine && !((f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType))) continue;
+					if (!engine && !(f.IsPublic && Serializable(f.FieldType))) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map));
 				}
 			}
@@ -146,9 +144,6 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
