@@ -20,7 +20,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
+		public float pitch = 1;
 		public bool loop;
 		bool playing;
 		double end;

@@ -159,7 +159,6 @@ namespace UnityEngine
 	/// Orthographic; the visible area is orthographicSize * 2 high and that times aspect wide.
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 100;
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
