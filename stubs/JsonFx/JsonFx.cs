@@ -11,7 +11,6 @@ namespace JsonFx.Json
         public static readonly JsonSerializerOptions Options = new JsonSerializerOptions
         {
             IncludeFields = true,
-            PropertyNameCaseInsensitive = true,
             Converters = { new JsonStringEnumConverter() }
         };
     }
