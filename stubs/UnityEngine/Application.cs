@@ -109,7 +109,7 @@ namespace UnityEngine
 
 		public static void SetString(string key, string value)
 		{
-			store.Strings[key] = value ?? "";
+			store.Strings[key] = value;
 			Write();
 		}
 	}
