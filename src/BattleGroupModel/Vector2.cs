@@ -36,11 +36,6 @@ namespace BattleGroupModel
 			return new Vector2(a.X * f, a.Y * f);
 		}
 
-		public static Vector2 operator *(float f, Vector2 a)
-		{
-			return new Vector2(a.X * f, a.Y * f);
-		}
-
 		public float Magnitude()
 		{
 			return (float)Math.Sqrt(X * X + Y * Y);
