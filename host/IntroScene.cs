@@ -1,4 +1,4 @@
-// The "Intro" scene: the movie (a click skips it after 6 seconds), its loading text and the menu music.
+// The "Intro" scene: the movie (a click skips it after 6 seconds) and its loading text.
 using UnityEngine;
 
 public static partial class Scenes
@@ -12,7 +12,5 @@ public static partial class Scenes
         MoviePlay play = movie.AddComponent<MoviePlay>();
         play.LoadingText = MenuText("LoadingText", null, 0, -250, 0, "Loading...");
         play.LoadingText.renderer.enabled = false;
-        play.MainMenuMusic = Obj("MainMenuMusic").AddComponent<MainMenuMusic>();
-        play.MainMenuMusic.gameObject.AddComponent<AudioSource>().clip = new AudioClip("MainMenuMusic", 120f);
     }
 }
