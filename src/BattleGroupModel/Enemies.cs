@@ -15,7 +15,9 @@ namespace BattleGroupModel
 			this.ship = ship;
 		}
 
-		/// <summary>Where the targeted ship is, or null when the fleet is gone.</summary>
+		/// <summary>
+		/// Where the targeted ship is, or null when the fleet is gone.
+		/// </summary>
 		public Vector2? GetPosition(WorldObjects worldObjects)
 		{
 			PlayerCraft craft = worldObjects.GetPlayerCraft(ship);
@@ -31,7 +33,9 @@ namespace BattleGroupModel
 		const float WarningDistance = 150;
 
 		protected int maxHitPoints, points;
-		/// <summary>How far from its middle a burst still hits it.</summary>
+		/// <summary>
+		/// How far from its middle a burst still hits it.
+		/// </summary>
 		internal float HitRadius;
 
 		public int HitPoints { get; protected set; }
@@ -57,7 +61,9 @@ namespace BattleGroupModel
 			return point;
 		}
 
-		/// <summary>A hit; at 0 hit points it is dead and its points are won.</summary>
+		/// <summary>
+		/// A hit; at 0 hit points it is dead and its points are won.
+		/// </summary>
 		internal void Damage(int amount, Vector2 origin)
 		{
 			HitPoints = Math.Max(0, HitPoints - amount);
@@ -69,7 +75,9 @@ namespace BattleGroupModel
 			}
 		}
 
-		/// <summary>Leaves the world when outside the play area.</summary>
+		/// <summary>
+		/// Leaves the world when outside the play area.
+		/// </summary>
 		protected bool LeftPlayArea()
 		{
 			WentOutOfBounds = !World.InPlayArea(Position);
@@ -131,7 +139,11 @@ namespace BattleGroupModel
 		public float NormalizedHeight { get { return Category == Category.AntiAir ? 1 : 0; } }
 		public Vector2 Right { get { return new Vector2(Forward.Y, -Forward.X); } }
 		public int CurrentDamagePhase { get { return (maxHitPoints - HitPoints) * 3 / maxHitPoints; } }
-		public bool IsInactive() { return age < spawn.InactiveTime; }
+
+		public bool IsInactive()
+		{
+			return age < spawn.InactiveTime;
+		}
 
 		bool Surfaced { get { return age - lastFired < SurfaceTime; } }
 
@@ -150,7 +162,10 @@ namespace BattleGroupModel
 			get { return waypoint < spawn.Waypoints.Count ? spawn.Waypoints[waypoint] : (Vector2?)null; }
 		}
 
-		public void AddMissileDeflectedLisetner(Action<IEnemyCraft> listener) { missileDeflected += listener; }
+		public void AddMissileDeflectedLisetner(Action<IEnemyCraft> listener)
+		{
+			missileDeflected += listener;
+		}
 
 		internal void Deflect()
 		{
@@ -271,13 +286,18 @@ namespace BattleGroupModel
 
 		bool IsBomb { get { return data.Weapon == EnemyMissileLaunchType.Bomb; } }
 
-		/// <summary>Guided: missiles and rockets, which ECM turns away.</summary>
+		/// <summary>
+		/// Guided: missiles and rockets, which ECM turns away.
+		/// </summary>
 		public bool EngineFiring
 		{
 			get { return !IsBomb && data.Weapon != EnemyMissileLaunchType.Torpedo_Fast && data.Weapon != EnemyMissileLaunchType.Torpedo_Slow; }
 		}
 
-		public void AddBombMissedTargetListener(Action<IEnemyMissile> listener) { bombMissedTarget += listener; }
+		public void AddBombMissedTargetListener(Action<IEnemyMissile> listener)
+		{
+			bombMissedTarget += listener;
+		}
 
 		internal override void Update(float deltaTime)
 		{

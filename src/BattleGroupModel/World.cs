@@ -11,7 +11,10 @@ namespace BattleGroupModel
 	{
 		event Action<T> listeners;
 
-		public void Add(Action<T> listener) { listeners += listener; }
+		public void Add(Action<T> listener)
+		{
+			listeners += listener;
+		}
 
 		internal void Raise(T obj)
 		{
@@ -23,19 +26,34 @@ namespace BattleGroupModel
 	{
 		public int TotalPoints { get; private set; }
 
-		/// <summary>The points won as a share (0 to 1) of the given total.</summary>
-		public float GetPercentage(int total) { return total == 0 ? 0 : (float)TotalPoints / total; }
+		/// <summary>
+		/// The points won as a share (0 to 1) of the given total.
+		/// </summary>
+		public float GetPercentage(int total)
+		{
+			return total == 0 ? 0 : (float)TotalPoints / total;
+		}
 
-		public void DEBUG_SetPoints(int points) { TotalPoints = points; }
+		public void DEBUG_SetPoints(int points)
+		{
+			TotalPoints = points;
+		}
 
-		internal void Add(int points) { TotalPoints += points; }
+		internal void Add(int points)
+		{
+			TotalPoints += points;
+		}
 	}
 
 	public static class GameWorld
 	{
-		/// <summary>The player's ships take no damage.</summary>
+		/// <summary>
+		/// The player's ships take no damage.
+		/// </summary>
 		public static bool GodMode;
-		/// <summary>The points of the battle under way; a new World starts them at 0.</summary>
+		/// <summary>
+		/// The points of the battle under way; a new World starts them at 0.
+		/// </summary>
 		public static Scores Scores;
 	}
 
@@ -54,7 +72,10 @@ namespace BattleGroupModel
 		public Vector2 Forward { get; protected set; }
 		public bool WentOutOfBounds { get; protected set; }
 
-		public void AddGameObjectDamagedListener(Action<IGameObject, int, Vector2?> listener) { damaged += listener; }
+		public void AddGameObjectDamagedListener(Action<IGameObject, int, Vector2?> listener)
+		{
+			damaged += listener;
+		}
 
 		protected void RaiseDamaged(int amount, Vector2? origin)
 		{
@@ -82,20 +103,31 @@ namespace BattleGroupModel
 		public readonly EventManager<IPlayerProjectile> PlayerProjectileAdded = new EventManager<IPlayerProjectile>();
 		public readonly EventManager<IPlayerProjectile> PlayerProjectileRemoved = new EventManager<IPlayerProjectile>();
 
-		/// <summary>Everything, in the order it came; World.Update runs them in this order.</summary>
+		/// <summary>
+		/// Everything, in the order it came; World.Update runs them in this order.
+		/// </summary>
 		internal readonly List<WorldObject> All = new List<WorldObject>();
 		event Action<bool, IPlayerWeapon, SpecialAbility> powerupActivated;
 
 		public int NumEnemies { get { return EnemyCrafts.Count; } }
 		public int MaxEnemies { get; internal set; }
 		public int NumSubs { get { return EnemyCrafts.Count(e => e.Category == Category.AntiSubmarine); } }
-		/// <summary>The fleet's velocity (the level's); the scenery moves the other way.</summary>
+		/// <summary>
+		/// The fleet's velocity (the level's); the scenery moves the other way.
+		/// </summary>
 		public Vector2? WorldMovement { get; internal set; }
 
-		/// <summary>Told when a special ability starts (true) or ends (false) on a weapon.</summary>
-		public void AddPowerupActivatedListener(Action<bool, IPlayerWeapon, SpecialAbility> listener) { powerupActivated += listener; }
+		/// <summary>
+		/// Told when a special ability starts (true) or ends (false) on a weapon.
+		/// </summary>
+		public void AddPowerupActivatedListener(Action<bool, IPlayerWeapon, SpecialAbility> listener)
+		{
+			powerupActivated += listener;
+		}
 
-		/// <summary>True while an aim-indicator ability covers that kind of enemy.</summary>
+		/// <summary>
+		/// True while an aim-indicator ability covers that kind of enemy.
+		/// </summary>
 		public bool AimIndicatorActivated(GameObjectType type)
 		{
 			return AbilityActive(type == GameObjectType.EnemyCraft ? SpecialAbility.AimIndicatorEnemy : SpecialAbility.AimIndicatorMissiles);
@@ -144,13 +176,17 @@ namespace BattleGroupModel
 			}
 		}
 
-		/// <summary>The live ship at that place in the fleet, else any live ship, else null.</summary>
+		/// <summary>
+		/// The live ship at that place in the fleet, else any live ship, else null.
+		/// </summary>
 		internal PlayerCraft GetPlayerCraft(PlayerCraftPosition position)
 		{
 			return All.OfType<PlayerCraft>().Where(c => !c.Removed).OrderBy(c => c.PlayerCraftPosition == position ? 0 : 1).FirstOrDefault();
 		}
 
-		/// <summary>The live ship whose hull covers the point, or null.</summary>
+		/// <summary>
+		/// The live ship whose hull covers the point, or null.
+		/// </summary>
 		internal PlayerCraft CraftAt(Vector2 point)
 		{
 			return All.OfType<PlayerCraft>().FirstOrDefault(c => !c.Removed && Math.Abs(point.X - c.Position.X) <= c.Bounds.X / 2f && Math.Abs(point.Y - c.Position.Y) <= c.Bounds.Y / 2f);
@@ -161,7 +197,9 @@ namespace BattleGroupModel
 			return All.OfType<PlayerCraft>().Any(c => !c.Removed && (c.Position - point).Magnitude() < distance);
 		}
 
-		/// <summary>The live enemies of that kind within the distance of the point (their size counted), nearest first.</summary>
+		/// <summary>
+		/// The live enemies of that kind within the distance of the point (their size counted), nearest first.
+		/// </summary>
 		internal List<T> EnemiesNear<T>(Vector2 point, float distance) where T : Enemy
 		{
 			return All.OfType<T>().Where(e => !e.Removed && (e.Position - point).Magnitude() <= distance + e.HitRadius)
@@ -175,7 +213,9 @@ namespace BattleGroupModel
 	/// </summary>
 	public class World
 	{
-		/// <summary>Where the ships sit; enemies outside the play area (the 960 x 640 screen and a margin) are gone.</summary>
+		/// <summary>
+		/// Where the ships sit; enemies outside the play area (the 960 x 640 screen and a margin) are gone.
+		/// </summary>
 		static readonly Vector2 PrimaryPosition = new Vector2(-320, 60), SecondaryPosition = new Vector2(-320, -130);
 		internal const float ScreenHalfWidth = 480, ScreenHalfHeight = 320, PlayAreaMargin = 150;
 
@@ -191,9 +231,13 @@ namespace BattleGroupModel
 
 		public LevelData Level { get; private set; }
 		public WorldObjects WorldObjects { get; private set; }
-		/// <summary>Seconds of battle so far.</summary>
+		/// <summary>
+		/// Seconds of battle so far.
+		/// </summary>
 		public float GameTime { get; private set; }
-		/// <summary>The points all of the level's enemies are worth.</summary>
+		/// <summary>
+		/// The points all of the level's enemies are worth.
+		/// </summary>
 		public int TotalPoints { get; private set; }
 		public bool DEBUG_PlayerWon;
 
@@ -236,15 +280,31 @@ namespace BattleGroupModel
 			return ship;
 		}
 
-		internal WeaponData GetWeaponData(WeaponType type) { return weaponData.First(w => w.WeaponType == type); }
+		internal WeaponData GetWeaponData(WeaponType type)
+		{
+			return weaponData.First(w => w.WeaponType == type);
+		}
 
-		EnemyData GetEnemyData(EnemyType type) { return enemyData.First(e => e.EnemyType == type); }
+		EnemyData GetEnemyData(EnemyType type)
+		{
+			return enemyData.First(e => e.EnemyType == type);
+		}
 
-		/// <summary>Told of each conversation of the level at its time, with the level's patrol flag.</summary>
-		public void AddConversationListener(Action<List<ConversationSection>, bool> listener) { conversationStarted += listener; }
+		/// <summary>
+		/// Told of each conversation of the level at its time, with the level's patrol flag.
+		/// </summary>
+		public void AddConversationListener(Action<List<ConversationSection>, bool> listener)
+		{
+			conversationStarted += listener;
+		}
 
-		/// <summary>Told of each stationary object at its time, with how far the fleet has moved by then.</summary>
-		public void AddStationaryObjectListener(Action<StationaryObjectSpawn, Vector2> listener) { stationaryObjectSpawned += listener; }
+		/// <summary>
+		/// Told of each stationary object at its time, with how far the fleet has moved by then.
+		/// </summary>
+		public void AddStationaryObjectListener(Action<StationaryObjectSpawn, Vector2> listener)
+		{
+			stationaryObjectSpawned += listener;
+		}
 
 		/// <summary>
 		/// Advances the battle. The first call brings in the ships (WorldObjects' add events).
@@ -284,10 +344,17 @@ namespace BattleGroupModel
 			WorldObjects.RemoveDead();
 		}
 
-		/// <summary>The primary ship is gone.</summary>
-		public bool DidPlayerLose() { return primary.IsDead; }
+		/// <summary>
+		/// The primary ship is gone.
+		/// </summary>
+		public bool DidPlayerLose()
+		{
+			return primary.IsDead;
+		}
 
-		/// <summary>Every spawn has come and no enemy is left (or DEBUG_PlayerWon), with the primary ship afloat.</summary>
+		/// <summary>
+		/// Every spawn has come and no enemy is left (or DEBUG_PlayerWon), with the primary ship afloat.
+		/// </summary>
 		public bool PlayerWon()
 		{
 			return !DidPlayerLose() && (DEBUG_PlayerWon || (nextSpawn == EnemySpawns.Count && WorldObjects.NumEnemies == 0));
