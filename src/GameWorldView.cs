@@ -84,8 +84,8 @@ public class GameWorldView : MonoBehaviour
 		conversation = GetComponent<ConversationManager>();
 
 		// The ships that PlayerPrefHelper holds from the last ship select sail (Splash names only the level);
-		// with none chosen yet, the first ship sails.
-		string level = PlayerPrefHelper.LevelName, primary = PlayerPrefHelper.ShipNamePrimary;
+		// with none chosen yet, the first ship sails, and the first level when none is named.
+		string level = PlayerPrefHelper.LevelName == "" ? "Level1" : PlayerPrefHelper.LevelName, primary = PlayerPrefHelper.ShipNamePrimary;
 		int.TryParse(level.Replace("Level", ""), out CurrentLevel);
 		World = new World(name => ((TextAsset)Resources.Load(name)).text, level,
 			primary == "" ? PlayerCraftType.vasper.ToString() : primary, PlayerPrefHelper.PrimaryShipAbility1Unlocked, PlayerPrefHelper.PrimaryShipAbility2Unlocked,
