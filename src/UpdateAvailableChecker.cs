@@ -6,9 +6,11 @@ public class UpdateAvailableChecker : MonoBehaviour {
 
     public int buildNumber;
 
+    const string updateCheckUrl = "http://www.game-updates.example/UpdateAvailable.html";
+
 // Use this for initialization
 void Start () {
-        WWW www = new WWW("http://www.game-updates.example/UpdateAvailable.html");
+        WWW www = new WWW(updateCheckUrl);
         StartCoroutine(CheckUpdateAvailable(www));
     }
 
@@ -46,6 +48,11 @@ void Start () {
             yield break;
 
         string url = lines[1].Replace(updateString, string.Empty);
+        // Only a web page on the update server itself is offered, as the answer comes unencrypted.
+        System.Uri uri;
+        if (!System.Uri.TryCreate(url, System.UriKind.Absolute, out uri) || (uri.Scheme != "http" && uri.Scheme != "https") || uri.Host != new System.Uri(updateCheckUrl).Host)
+            yield break;
+
         UpdateAvailableHelp.Show(url, versionInt);
     }
 }

@@ -139,7 +139,7 @@ public class MenuTests : IDisposable
     [Fact]
     public void ANewerVersionShowsTheDialogAgainOnlyAfterFiveMoreStarts()
     {
-        answer = "Version:4~~~Update:http://updates.test/get";
+        answer = "Version:4~~~Update:http://www.game-updates.example/get";
         Menu(false);
         Assert.True(Shown("UpdateAvailableParent"));
         Play.Run("click 580 270");
@@ -151,13 +151,13 @@ public class MenuTests : IDisposable
         }
         Menu();
         Play.Run("click 380 270");
-        Assert.Contains("OpenURL http://updates.test/get" + Environment.NewLine + "Quit", output.ToString());
+        Assert.Contains("OpenURL http://www.game-updates.example/get" + Environment.NewLine + "Quit", output.ToString());
     }
 
     [Fact]
-    public void UpdateCheckShowsNothingForAFailedRequestAMalformedAnswerOrNoNewerVersion()
+    public void UpdateCheckShowsNothingForAFailedRequestAMalformedAnswerNoNewerVersionOrALinkOffTheUpdateServer()
     {
-        foreach (string served in new[] { null, "Version:x~~~Update:http://u", "Version:3~~~Update:http://u" })
+        foreach (string served in new[] { null, "Version:x~~~Update:http://u", "Version:3~~~Update:http://u", "Version:4~~~Update:http://elsewhere.test/get", "Version:4~~~Update:file://www.game-updates.example/get" })
         {
             answer = served;
             Menu(false);
