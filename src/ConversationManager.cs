@@ -143,8 +143,7 @@ public class ConversationManager : MonoBehaviour
 
 		float audioTime = PlayAudio (currentSection);
 		
-		// PlayAudio returns 3 when no clip plays, so in practice audioTime is never zero and the
-		// text-length fallback only applies to a zero-length clip.
+		// PlayAudio returns 0 when no clip plays, so the delay then follows the text's length.
 		float time = audioTime != 0 ? audioTime : 3 + currentSection.Text.Length * 0.1f;
 		showNextTime = Time.time + time;
 		trueIndex ++;
@@ -166,6 +165,7 @@ public class ConversationManager : MonoBehaviour
 	float PlayAudio (BattleGroupModel.ConversationSection currentSection)
 	{
 		StopPlayingCurrent();
+		currentlyPlaying = null;
 		
 		if (!string.IsNullOrEmpty (currentSection.AudioFileName))
 		{
@@ -179,9 +179,7 @@ public class ConversationManager : MonoBehaviour
 			}
 		}
 		
-		// With an empty file name the previous source stays in currentlyPlaying, so its clip
-		// length is used again.
-		if (currentlyPlaying == null || currentlyPlaying.clip == null) return 3;
+		if (currentlyPlaying == null || currentlyPlaying.clip == null) return 0;
 		return currentlyPlaying.clip.length;
 	}
 	

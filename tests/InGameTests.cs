@@ -119,6 +119,20 @@ public class InGameTests : IDisposable
     }
 
     [Fact]
+    public void ALineWithoutAudioAfterAVoicedOneStaysForItsTextLength()
+    {
+        GameWorldView world = Start("Level1", "vasper");
+        world.World.Level.Conversations[0].Sections[1].AudioFileName = null;
+        Play.Run("wait 7");
+        Assert.True(world.IsPaused);
+        Assert.Contains("ConversationBottom/ConversationPicture -380 -220 Captain", Engine.Screen());
+
+        Play.Run("wait 1.5");
+        Assert.False(world.IsPaused);
+        Assert.DoesNotContain(Engine.Screen(), line => line.StartsWith("Conversation"));
+    }
+
+    [Fact]
     public void EscapePausesWithTheMenuAndResumes()
     {
         GameWorldView world = Start("Level1", "vasper");
