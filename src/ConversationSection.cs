@@ -101,9 +101,7 @@ public class ConversationSection : MonoBehaviour {
 
 	public bool StillTyping
 	{
-		// The displayed text is never longer than the full text, so this returns false for any
-		// text shown.
-		get { return currentText != null && currentDisplayedText.Length > currentText.Length; }
+		get { return currentText != null && currentDisplayedText.Length < currentText.Length; }
 	}
 
 	internal void SlideOut()

@@ -30,7 +30,8 @@ public class Debris : MonoBehaviour, IParentWithHeight
 	void Start ()
 	{
 		setRenderQueue = GetComponent<SetRenderQueue>();
-		hitWatertime = Time.time + timeToHitWater;
+		// An ocean crash set by SetDeathType before Start keeps its immediate landing.
+		if (hitWatertime == 0) hitWatertime = Time.time + timeToHitWater;
 		// Each piece lingers a random 0 to 20 seconds before its removal animation may start.
 		removeTime = Time.time + UnityEngine.Random.Range(0, 20f);
 		shadow = transform.FindChild("Shadow").gameObject;

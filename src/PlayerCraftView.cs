@@ -771,12 +771,14 @@ public class PlayerCraftView : GameObjectView<IPlayerCraft>
         // almost directly; 1.5 raises the peak, and the clamp keeps the blend in 0..1.
         var blend = Mathf.Clamp(dotProduct * dotProduct * dotProduct * 1.5f, 0, 1);
         // Only materials with a _Blend property get the highlight; the layer materials are assumed
-        // to share it whenever the hull material has it.
+        // to share it whenever the hull material has it, on the layers the ship has.
         if (image.renderer.material.HasProperty("_Blend"))
         {
             image.renderer.material.SetFloat("_Blend", blend);
-            layer1.renderer.material.SetFloat("_Blend", blend);
-            layer2.renderer.material.SetFloat("_Blend", blend);
+            if (layer1 != null)
+                layer1.renderer.material.SetFloat("_Blend", blend);
+            if (layer2 != null)
+                layer2.renderer.material.SetFloat("_Blend", blend);
         }
     }
 
@@ -997,12 +999,12 @@ public class PlayerCraftView : GameObjectView<IPlayerCraft>
                             }
                         }
                     }
-
-                    if (Model.Weapon2 != null && Model.Weapon2.IsFiring)
-                    {
-                        turret2.transform.right = Model.Weapon2.Forward.ToVector3Pos();
-                    }
                 }
+            }
+
+            if (Model.Weapon2 != null && Model.Weapon2.IsFiring)
+            {
+                turret2.transform.right = Model.Weapon2.Forward.ToVector3Pos();
             }
         }
     }
@@ -1075,10 +1077,16 @@ public class PlayerCraftView : GameObjectView<IPlayerCraft>
             {
                 image.renderer.material = mat;
                 image.renderer.GetComponent<SetRenderQueue>().UpdateRenderQueue();
-                layer1.renderer.material = gameWorld.GetLayer1DamageMaterial(Model.PlayerCraftType);
-                layer1.renderer.GetComponent<SetRenderQueue>().UpdateRenderQueue();
-                layer2.renderer.material = gameWorld.GetLayer2DamageMaterial(Model.PlayerCraftType);
-                layer2.renderer.GetComponent<SetRenderQueue>().UpdateRenderQueue();
+                if (layer1 != null)
+                {
+                    layer1.renderer.material = gameWorld.GetLayer1DamageMaterial(Model.PlayerCraftType);
+                    layer1.renderer.GetComponent<SetRenderQueue>().UpdateRenderQueue();
+                }
+                if (layer2 != null)
+                {
+                    layer2.renderer.material = gameWorld.GetLayer2DamageMaterial(Model.PlayerCraftType);
+                    layer2.renderer.GetComponent<SetRenderQueue>().UpdateRenderQueue();
+                }
             }
         }
     }

@@ -91,5 +91,6 @@ public class RadioChatter : MonoBehaviour {
         }
 
         this.currentPhrase.Stop();
+        this.currentPhrase = null;
     }
 }

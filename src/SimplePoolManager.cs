@@ -60,7 +60,7 @@ public class SimplePoolManager
         if (!pools.ContainsKey(prefab))
         {
             // Objects whose prefab has no pool are not put back in any pool.
-            Object.Destroy(prefab);
+            Object.Destroy(obj.gameObject);
             return;
         }
 
