@@ -717,6 +717,10 @@ public class EnemyCraftView : GameObjectView<IEnemyCraft>, IParentWithHeight
             UpdateAnimationForCraftMode();
             UpdateRandomRoll();
         }
+        else
+        {
+            lastInactiveTime = Time.time;
+        }
         UpdateSizeForHeight();
         SetTurretFromModel();
 

@@ -180,7 +180,7 @@ public class EnemyMissileView : GameObjectView<BattleGroupModel.IEnemyMissile>
 		// The wake shows only after TurnOnTorpedoWake has been called, and never for
 		// non-torpedoes.
 		torpedoWake.active = IsTorpedo() && torpedoWakeOn;
-		smokeTrail.active = !IsTorpedo();
+		smokeTrail.active = !IsTorpedo() && Model.EngineFiring;
 
 		// this should always be last
 		PostUpdateFromModel();

@@ -114,6 +114,19 @@ public class HelpPointer : MonoBehaviour
         {
             arrowChild.renderer.material = showClick ? ShootAgainPCMaterial : ShootAgainMaterial;
             arrowFlippedChild.renderer.material = showClick ? ShootAgainFlippedPCMaterial : ShootAgainFlippedMaterial;
+
+            // Swapping the material resets its render queue, so the queue is applied again.
+            var arrowSetRenderQueue = arrowChild.GetComponent<SetRenderQueue>();
+            if (arrowSetRenderQueue != null)
+            {
+                arrowSetRenderQueue.UpdateRenderQueue();
+            }
+
+            var arrowFlippedSetRenderQueue = arrowFlippedChild.GetComponent<SetRenderQueue>();
+            if (arrowFlippedSetRenderQueue != null)
+            {
+                arrowFlippedSetRenderQueue.UpdateRenderQueue();
+            }
         }
 
         // Don't do ShowUntilDestroyed here because showing the radar ring is desirable

@@ -96,12 +96,10 @@ public class ShipTutorial : MonoBehaviour {
         {
             case BattleGroupModel.ShipHelpPlacement.AboveShip:
                 return parent.up * normalOffset;
-            // BelowShip uses the larger distance of 120 and FarBelowShip the normal distance of
-            // 80.
             case BattleGroupModel.ShipHelpPlacement.BelowShip:
-                return parent.up * -largerOffset;
-            case BattleGroupModel.ShipHelpPlacement.FarBelowShip:
                 return parent.up * -normalOffset;
+            case BattleGroupModel.ShipHelpPlacement.FarBelowShip:
+                return parent.up * -largerOffset;
             case BattleGroupModel.ShipHelpPlacement.FarAboveShip:
                 return parent.up * largerOffset;
         }

@@ -15,7 +15,7 @@ public class TargetPointer : PoolObject {
 	public void Remove ()
 	{
 		// The animation is expected to finish the removal by calling Kill.
-		if (animation != null || gameWorld.DEBUG_UIDisabled)
+		if (animation != null && !gameWorld.DEBUG_UIDisabled)
 		{
 			animation.Play();
 		}
