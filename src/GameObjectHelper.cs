@@ -126,8 +126,7 @@ public class GameObjectHelper<IT, T> where IT : IGameObject where T : GameObject
 		if (poolSize == 0)
 		{
 			// Without pooling a fresh instance is made each time and Init is not called on it.
-			var obj2 = CreateNew(obj, prefab);
-			return obj2;
+			return CreateNew(obj, prefab);
 		}
 
         //Otherwise sort the list in order of the last destroyed object, so we pick one that was destroyed ages ago, so it fades out

@@ -88,8 +88,7 @@ public class GameObjectView<T> : MonoBehaviour, IGameObjectView where T : Battle
 
 		BattleGroupModel.Vector2 newPosition = GetLerpedPosition(Model.LastPosition, Model.Position);
 		Vector3 newV3 = VectorHelpers.ToVector3Pos(newPosition, GetZFromLayer(RenderLayer));
-		Vector3 newerV3 = newV3;
-		transform.position = newerV3;
+		transform.position = newV3;
 	}
 	
 	protected virtual bool NotMoving()

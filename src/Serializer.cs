@@ -16,8 +16,7 @@ public static class Serializer
 
         MemoryStream memStream = new MemoryStream(textAsset.bytes);
         IFormatter bFormatter = new BinaryFormatter();
-        T obj1 = (T)bFormatter.Deserialize(memStream);
-        return obj1;
+        return (T)bFormatter.Deserialize(memStream);
     }
 
     public static void Serialize(object obj, string filename)

@@ -10,12 +10,11 @@ public class SetEmitterVelocity : PoolObject
 	public override void Init()
 	{
 		base.Init();
-		GameWorldView gameWorldLocal = GameWorldView.GameWorldStatic;
 		foreach (ParticleEmitter particleEmitter in ParticleEmitters)
 		{
 			// Particles get the opposite of the player ship's velocity so they seem to stay in
 			// place in the world.
-			particleEmitter.localVelocity = -gameWorldLocal.GetPlayerShipVelocity();
+			particleEmitter.localVelocity = -gameWorld.GetPlayerShipVelocity();
 		}
 		
 		// The object goes back to the pool after LifeTime seconds; a zero lifetime returns it

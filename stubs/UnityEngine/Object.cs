@@ -67,7 +67,7 @@ namespace UnityEngine
 			root.name = src.name + "(Clone)";
 			foreach (var pair in map)
 				if (pair.Key is Component c)
-					CopyFields(c, (Component)pair.Value, map);
+					CopyFields(c, pair.Value, map);
 			if (position != null) root.transform.position = position.Value;
 			if (rotation != null) root.transform.rotation = rotation.Value;
 			foreach (var c in made) c.Refresh();
