@@ -1250,7 +1250,7 @@ public class EnemyCraftView : GameObjectView<IEnemyCraft>, IParentWithHeight
 
         deathRotation = new Vector3(0, 0, dir);
 
-        float length = (deathType == DeathType.OceanCrash ? 1 : .5f);
+        float length = (deathType == DeathType.OceanCrash ? intoOceanDeathTime : delayedDeathTime);
 
         realDeathTime = Time.time + length;
         realTimeToDie = length;
