@@ -1030,22 +1030,22 @@ public class EnemyCraftView : GameObjectView<IEnemyCraft>, IParentWithHeight
         for (int i = 0; i < times; i++)
         {
 
-            Vector3 um = GameWorldView.Rotate(vel, UnityEngine.Random.Range(-30, 30));
-            um *= UnityEngine.Random.Range(0.75f, 2.5f);
+            Vector3 bitVelocity = GameWorldView.Rotate(vel, UnityEngine.Random.Range(-30, 30));
+            bitVelocity *= UnityEngine.Random.Range(0.75f, 2.5f);
 
-            Vector3 dir = um;
+            Vector3 dir = bitVelocity;
             dir.Normalize();
 
             if (vel.magnitude < 10)
             {
-                um = GameWorldView.Rotate(Vector3.right * UnityEngine.Random.Range(50f, 120f), UnityEngine.Random.Range(0, 360));
+                bitVelocity = GameWorldView.Rotate(Vector3.right * UnityEngine.Random.Range(50f, 120f), UnityEngine.Random.Range(0, 360));
             }
 
             ExplosionBit bit = gameWorld.InstantiateFromPool(ExplosionBitPrefabSimple, transform.position + Vector3.back*10 + dir * 20, transform.rotation) as ExplosionBit;
             if (bit == null)
                 return;
 
-            bit.SetVelocity(um);
+            bit.SetVelocity(bitVelocity);
         }
     }
 

@@ -346,14 +346,14 @@ public class PlayerCraftView : GameObjectView<IPlayerCraft>
             return;
         }
         // Screen width in world units used only for the roll phase offset.
-        float shipWidth = 960f;//gamewidth
+        float screenWidth = 960f;//gamewidth
 
         float stopRoll = 0;
 
         // Maps the ship's X on a 960 wide screen centred on 0 to a 0..1 fraction of the roll
         // animation, so ships at different positions roll out of phase. Example: X = 240 gives
         // (240 + 480) / 960 = 0.75, starting each clip three quarters through.
-        stopRoll = (Model.Position.X + (shipWidth / 2)) / (shipWidth); // create an offset to determine how long till it's at 0, add half of screen width to compensate for the offset in position. divide by total screen width to get percent
+        stopRoll = (Model.Position.X + (screenWidth / 2)) / (screenWidth); // create an offset to determine how long till it's at 0, add half of screen width to compensate for the offset in position. divide by total screen width to get percent
 
         foreach (AnimationState state in image.animation)
         {
@@ -599,10 +599,10 @@ public class PlayerCraftView : GameObjectView<IPlayerCraft>
     /// <summary>
     /// The tutorial is removed 5 seconds after it appears, whatever the pause state.
     /// </summary>
-    private IEnumerator HideTutorial(ShipTutorial shipTutorial1)
+    private IEnumerator HideTutorial(ShipTutorial shipTutorial)
     {
         yield return new WaitForSeconds(5);
-        Destroy(shipTutorial1.gameObject);
+        Destroy(shipTutorial.gameObject);
     }
 
     /// <summary>
@@ -1129,8 +1129,8 @@ public class PlayerCraftView : GameObjectView<IPlayerCraft>
         }
 
         // crit hit
-        var hpBefore = HitPoints - amount;
-        if (hpBefore == 1)
+        var hitPointsLeft = HitPoints - amount;
+        if (hitPointsLeft == 1)
         {
             if (gameWorld.GetPrimaryShip() == this)
             {

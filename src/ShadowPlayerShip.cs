@@ -17,9 +17,9 @@ public class ShadowPlayerShip : MonoBehaviour {
 		}
 	}
 	private void Update () {
-		UpdateTest();
+		UpdateRotationAndPosition();
 	}
-    private void UpdateTest()
+    private void UpdateRotationAndPosition()
     {
         // Only the parent's z rotation is copied, so the shadow turns in the screen plane alone.
         Vector3 rotation = transform.parent.transform.rotation.eulerAngles;

@@ -24,7 +24,7 @@ public class ShipTutorial : MonoBehaviour {
 		
 		// The returned index is used to read NormalMaterials, so that list needs at least five
 		// entries.
-		materialIndex = GetMaterial(weaponType);
+		materialIndex = GetMaterialIndex(weaponType);
 		
         this.shipHelpPlacement = shipHelpPlacement;
 		this.parent = parent;
@@ -42,7 +42,7 @@ public class ShipTutorial : MonoBehaviour {
         Update();
 	}
 	
-	private int? GetMaterial (BattleGroupModel.WeaponType weaponType)
+	private int? GetMaterialIndex (BattleGroupModel.WeaponType weaponType)
 	{
 		// Weapon types that share a hint share a material index; unlisted types get no hint.
 		switch (weaponType)
